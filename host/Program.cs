@@ -123,6 +123,7 @@ namespace Host
 				if (slider != null) sb.Append(" =" + slider.value.ToString(CultureInfo.InvariantCulture));
 				sb.Append('\n');
 			}
+			foreach (string label in GUI.labels) sb.Append("gui \"" + label + "\"\n");
 			return sb.ToString().TrimEnd();
 		}
 

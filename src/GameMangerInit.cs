@@ -21,11 +21,7 @@ public class GameMangerInit : MonoBehaviour {
 		musicManager = character.GetComponent<MusciManager> ();
 	}
 
-	/// <summary>
-	/// The parameter is reassigned before the loop runs, so the loop iterates an empty dictionary.
-	/// </summary>
 	public static void freeGifts(Dictionary<string, GiftUse> giftUses) {
-		giftUses = new Dictionary<string, GiftUse>();
 		foreach(GiftUse giftUse in giftUses.Values) {
 			Destroy(giftUse.gameObject);
 		}

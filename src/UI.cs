@@ -17,8 +17,7 @@ public class UI : MonoBehaviour
 	
 	void OnGUI ()
 	{
-		// Shows the count of temp item 2, but the button spends temp item 4.
-		GUI.Label (new Rect (35, Screen.height / 2 + 150, 200, 50), GameManager.getInstance ().getTempItemCount (2) + "");
+		GUI.Label (new Rect (35, Screen.height / 2 + 150, 200, 50), GameManager.getInstance ().getTempItemCount (4) + "");
 		if (GUI.Button (new Rect (20, (Screen.height / 2), 80, 80), img)) {
 			GameManager.getInstance ().playerControl.userSkill ();
 			GameManager.getInstance ().removeTempItem (4);

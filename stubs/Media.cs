@@ -91,7 +91,10 @@ namespace UnityEngine
 	/// <summary>IMGUI: a button is pressed in the frame a touch begins inside its rect (y from the top).</summary>
 	public static class GUI
 	{
-		public static void Label(Rect position, string text) { }
+		/// <summary>The labels drawn in the last frame's OnGUI.</summary>
+		public static readonly List<string> labels = new List<string>();
+
+		public static void Label(Rect position, string text) { labels.Add(text); }
 
 		public static bool Button(Rect position, Texture image)
 		{

@@ -271,6 +271,7 @@ namespace UnityEngine
 			}
 			foreach (MonoBehaviour b in Behaviours()) if (b is Animator an) an.Advance(Time.deltaTime);
 			foreach (MonoBehaviour b in Behaviours()) if (b.started) Call(b, "LateUpdate", null, false);
+			GUI.labels.Clear();
 			foreach (MonoBehaviour b in Behaviours()) if (b.started) Call(b, "OnGUI", null, false);
 			Time.time += Time.deltaTime;
 			foreach (var d in destroys.ToArray())

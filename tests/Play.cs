@@ -21,7 +21,8 @@ public class Play
 	public readonly StringWriter Out = new StringWriter();
 	public readonly Host.Game Game;
 
-	public Play(string scene = "cover", string prefs = null)
+	/// <summary>Starts the host at the scene; without the tutorial unless asked, with its prefs file if given.</summary>
+	public Play(string scene = "cover", bool tutorial = false, string prefs = null)
 	{
 		foreach (var kv in initial)
 			kv.Key.SetValue(null, kv.Value is ArrayList ? new ArrayList() : kv.Value is GameData ? new GameData() : kv.Value);
@@ -29,9 +30,26 @@ public class Play
 		AudioListener.volume = 1f;
 		Input.held.Clear();
 		Scene.errors.Clear();
-		PlayerPrefs.FilePath = prefs ?? Path.GetTempFileName();
+		if (prefs == null)
+		{
+			prefs = Path.GetTempFileName();
+			if (!tutorial) File.WriteAllText(prefs, "guidIndex\t99\n");
+		}
+		PlayerPrefs.FilePath = prefs;
 		Game = new Host.Game(Out);
 		Game.Start(scene);
+	}
+
+	/// <summary>From the title through loading to the level select.</summary>
+	public static Play Menu(bool tutorial = false)
+	{
+		return new Play("cover", tutorial).Do("wait 2.5", "key Space", "wait 1.5");
+	}
+
+	/// <summary>From the menu into level1, after the fly-in.</summary>
+	public static Play Battle()
+	{
+		return Menu().Do("click MenuScripts/Shop startGame", "wait 1", "wait 2");
 	}
 
 	public static GameManager GM { get { return GameManager.getInstance(); } }
