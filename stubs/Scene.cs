@@ -253,7 +253,6 @@ namespace UnityEngine
 		/// <summary>Runs one frame of the game.</summary>
 		public static void Step()
 		{
-			Contacts();
 			List<MonoBehaviour> all = Behaviours();
 			foreach (MonoBehaviour b in all)
 				if (!b.started && b.isActiveAndEnabled)
@@ -261,6 +260,7 @@ namespace UnityEngine
 					b.started = true;
 					Call(b, "Start", null, false);
 				}
+			Contacts();
 			foreach (MonoBehaviour b in all) if (b.started && b.isActiveAndEnabled) Call(b, "Update", null, false);
 			foreach (Coroutine co in coroutines.ToArray())
 			{

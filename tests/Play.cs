@@ -57,7 +57,7 @@ public class Play
 	public Play Do(params string[] commands)
 	{
 		foreach (string c in commands) Game.Run(c);
-		Assert.Empty(Scene.errors);
+		Assert.True(Scene.errors.Count == 0, string.Join("\n", Scene.errors));
 		return this;
 	}
 
