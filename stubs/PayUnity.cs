@@ -1,6 +1,6 @@
 // Stand-in for the Android billing class com.ast.plane.PayUnity, not the billing service: it answers
 // as the Java side does, by sending Unity messages to the named objects. Billing answers unpaid
-// (Cancel); only a test's own call to PayNext makes the next billing pay. Its product list is
+// (Cancel) in the next frame; only a test's own call to PayNext makes the next billing pay. Its product list is
 // PayUnity.products.txt beside it, one "name,rmb,money,desc,code,func" line a product.
 using System;
 using System.Collections.Generic;
@@ -26,10 +26,14 @@ namespace com.ast.plane
 			return File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "PayUnity.products.txt")).Where(l => l.Trim().Length > 0).ToArray();
 		}
 
+		/// <summary>Delivered in the next frame, as the Java side's messages are.</summary>
 		static void Send(string objectName, string method, string message)
 		{
-			GameObject go = GameObject.Find(objectName);
-			if (go != null) go.SendMessage(method, message);
+			Scene.Post(() =>
+			{
+				GameObject go = GameObject.Find(objectName);
+				if (go != null) go.SendMessage(method, message);
+			});
 		}
 
 		public static void init() { Send("Payback", "PayInfo", string.Join("|", Products())); }

@@ -17,6 +17,7 @@ namespace UnityEngine
 		static readonly HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
 		static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+		static readonly List<Action> posted = new List<Action>();
 		static string pendingLevel;
 		static AsyncOperation pendingOp;
 		internal static bool deferAwake;
@@ -250,9 +251,15 @@ namespace UnityEngine
 			return list;
 		}
 
+		/// <summary>Runs the action at the start of the next frame, as messages from the platform arrive.</summary>
+		public static void Post(Action action) { posted.Add(action); }
+
 		/// <summary>Runs one frame of the game.</summary>
 		public static void Step()
 		{
+			Action[] arrived = posted.ToArray();
+			posted.Clear();
+			foreach (Action a in arrived) a();
 			List<MonoBehaviour> all = Behaviours();
 			foreach (MonoBehaviour b in all)
 				if (!b.started && b.isActiveAndEnabled)

@@ -97,7 +97,7 @@ public class MenuTests
 		Assert.False(Play.Active("ui/Sections/ActiveUI"));
 		Assert.True(Play.Active("ui/Sections/StartGame"));
 		Play.GM.active = 0;
-		play.Do("click MenuScripts/Sections Restore");
+		play.Do("click MenuScripts/Sections Restore", "wait 0.1");
 		Assert.Equal(1, Play.GM.active);
 		Assert.False(RechargeManager.pre_static.activeSelf);
 	}
@@ -206,10 +206,10 @@ public class MenuTests
 		Assert.Equal("200星钻", Play.Text("ui/Recharge/RechargePanel/rechargeBox1/GameMoneyLabel"));
 		Assert.Equal("6元", Play.Text("ui/Recharge/RechargePanel/rechargeBox2/RMBLabel"));
 		Assert.False(Play.Active("ui/Recharge/RechargePanel/rechargeBox5"));
-		play.Do("click ui/Recharge/RechargePanel/rechargeBox2/Button1");
+		play.Do("click ui/Recharge/RechargePanel/rechargeBox2/Button1", "wait 0.1");
 		Assert.Equal(1500, Play.GM.money);
 		PayUnity.PayNext();
-		play.Do("click ui/Recharge/RechargePanel/rechargeBox2/Button1");
+		play.Do("click ui/Recharge/RechargePanel/rechargeBox2/Button1", "wait 0.1");
 		Assert.Equal(2200, Play.GM.money);
 	}
 
@@ -251,7 +251,9 @@ public class MenuTests
 	{
 		var play = Play.Menu();
 		Play.GM.money = 1234;
-		Assert.False(play.Game.Run("key Escape"));
+		Assert.True(play.Game.Run("key Escape"));
+		Assert.Equal(0f, Time.timeScale);
+		Assert.False(play.Game.Run("wait 0.1"));
 		Assert.True(Application.quitRequested);
 		Assert.Equal(1234, PlayerPrefs.GetInt("money", 0));
 	}

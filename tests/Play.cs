@@ -46,10 +46,24 @@ public class Play
 		return new Play("cover", tutorial).Do("wait 2.5", "key Space", "wait 1.5");
 	}
 
-	/// <summary>From the menu into level1, after the fly-in.</summary>
-	public static Play Battle()
+	/// <summary>From the menu into level1, after the fly-in; without monsters the waves are stopped at once.</summary>
+	public static Play Battle(bool monsters = true)
 	{
-		return Menu().Do("click MenuScripts/Shop startGame", "wait 1", "wait 2");
+		Play play = Menu().Do("click MenuScripts/Shop startGame", "wait 0.6");
+		if (!monsters) MonsterManager.instance.stopGenMonster();
+		return play.Do("wait 2");
+	}
+
+	public static PlayerControl Player { get { return GM.playerControl; } }
+
+	/// <summary>Drops the item's pick-up onto the player, as a killed monster drops it.</summary>
+	public static GameObject Drop(string itemId)
+	{
+		GameManager.Item item = GM.itemRes[itemId];
+		var go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Icon/" + item.prefab), Player.transform.position, Quaternion.identity);
+		foreach (Gift gift in new[] { go.GetComponent<Gift>() }.Concat(go.transform.Cast<Transform>().Select(t => t.GetComponent<Gift>())))
+			if (gift != null) gift.init(item);
+		return go;
 	}
 
 	public static GameManager GM { get { return GameManager.getInstance(); } }
