@@ -179,6 +179,7 @@ public class BattleTests
 		Assert.True(Play.Player.isDead);
 		Assert.Equal(0f, Time.timeScale);
 		Assert.Equal("花费6.5元复活", Dialog());
+		Assert.Equal("fh", Play.Find<UISprite>("ui/Dialog/RiseSprite").spriteName);
 		play.Do("click MenuScripts/Dialog ensure", "wait 0.1");
 		Assert.True(Play.Player.isDead);
 		Assert.Equal("花费6.5元复活", Dialog());
