@@ -78,7 +78,6 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get { return (Transform)components[0]; } }
-		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return active; } }
 		public bool activeInHierarchy
 		{
@@ -255,8 +254,6 @@ namespace UnityEngine
 			foreach (Transform t in children) if (t.name == name && !t.destroyed) return t;
 			return null;
 		}
-
-		public Transform Find(string name) { return FindChild(name); }
 
 		public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
 

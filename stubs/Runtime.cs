@@ -39,7 +39,6 @@ namespace UnityEngine
 		public static Touch[] touches = new Touch[0];
 		public static bool anyKeyDown;
 		public static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
-		public static int touchCount { get { return touches.Length; } }
 		public static bool GetKey(KeyCode key) { return held.Contains(key); }
 	}
 
@@ -143,8 +142,6 @@ namespace UnityEngine
 		{
 			return Values().TryGetValue(key, out string v) && int.TryParse(v, NumberStyles.Integer, CultureInfo.InvariantCulture, out int i) ? i : defaultValue;
 		}
-
-		public static int GetInt(string key) { return GetInt(key, 0); }
 
 		public static float GetFloat(string key, float defaultValue)
 		{
