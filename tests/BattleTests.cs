@@ -195,6 +195,24 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void The_tutorial_starts_the_battle_from_the_shop_and_guides_the_skill()
+	{
+		string prefs = System.IO.Path.GetTempFileName();
+		System.IO.File.WriteAllText(prefs, "guidIndex\t10\n");
+		var play = new Play("cover", prefs: prefs).Do("wait 2.5", "key Space", "wait 1.5", "click Prize getPrize", "click MenuScripts/Sections startGame", "wait 1");
+		Assert.True(Play.Active("Guide/shopStart"));
+		play.Do("click GuidManager shopStart", "wait 3");
+		Assert.True(Play.Active("Guide/showDialog"));
+		play.Do("click GuidManager touchDialog", "click GuidManager touchDialog", "click GuidManager touchDialog", "click GuidManager touchDialog", "wait 6");
+		Assert.True(Play.GM.kill > 0);
+		Assert.True(Play.Active("Guide/useSkill"));
+		play.Do("click GuidManager useSkill", "wait 0.1");
+		Assert.True(Play.Player.isSkill);
+		Assert.False(Play.GM.timeStop);
+		Assert.Equal(13, Play.GM.guidIndex);
+	}
+
+	[Fact]
 	public void The_rating_follows_the_kill_share()
 	{
 		var play = Play.Battle(monsters: false);
