@@ -57,6 +57,8 @@ namespace Host
 			b.defLabel = Label("DefLabel", game);
 			b.skillSplash = Go("SkillSplash", game, active: false);
 			b.defSplash = Go("DefSplash", game, active: false);
+			foreach (string button in new[] { "useSkill", "LoadDef", "addBlood", "Pause", "gotoLevelup" })
+				Go(button, game).Tap(battle, button);
 			b.CDPanel = Go("CDPanel", game);
 			foreach (string key in new[] { "DUN", "CILI", "ICON_1", "ICON_2", "ICON_3" })
 				Bar("Panel", Go(key, b.CDPanel.transform).transform, 100, true);
@@ -66,12 +68,15 @@ namespace Host
 			b.bossPanel = Bar("BossPanel", null, 300, false, false).gameObject;
 			b.bossSprite = Go("BossSprite", active: false);
 			b.pausePanel = Go("PausePanel", active: false);
+			Go("backToGame", b.pausePanel.transform).Tap(battle, "backToGame");
+			Go("ExitGame", b.pausePanel.transform).Tap(battle, "ExitGame");
 			b.upRecord = Go("UpRecord", active: false);
 			b.evaAnim = Go("EvaAnim", b.upRecord.transform);
 			b.evaAnim.Add<UIAnim>();
 			b.evaAnim.Anim(null, ("state", Clip().Event(1f, "RecordEcho")));
 			b.recordPanel = Go("RecordPanel", active: false);
 			Transform record = b.recordPanel.transform;
+			Go("ExitGame", record).Tap(battle, "ExitGame");
 			b.gold = Label("Gold", record);
 			b.gold.gameObject.Add<LabelAnim>();
 			b.kill = Label("Kill", record);

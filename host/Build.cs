@@ -71,6 +71,13 @@ namespace Host
 			return go.Add<Stars>();
 		}
 
+		/// <summary>Wires the button as the scripts wire theirs: its tap sends the handler to the script's object.</summary>
+		public static GameObject Tap(this GameObject button, GameObject script, string handler)
+		{
+			UIEventListener.Get(button).onClick = b => script.SendMessage(handler);
+			return button;
+		}
+
 		public static AudioSource Sound(this GameObject go) { return go.Add<AudioSource>(); }
 	}
 }

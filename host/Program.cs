@@ -85,7 +85,8 @@ namespace Host
 					case "click":
 						GameObject go = GameObject.Find(a[1]);
 						if (go == null) output.WriteLine("no active object " + a[1]);
-						else if (!Scene.Send(go, a.Length > 2 ? a[2] : "OnClick", null, false)) output.WriteLine(a[1] + " has no " + (a.Length > 2 ? a[2] : "OnClick"));
+						else if (go.GetComponent<UIEventListener>() == null) output.WriteLine(a[1] + " is not a button");
+						else Scene.Send(go, "OnClick", null, false);
 						break;
 					case "slide":
 						GameObject s = GameObject.Find(a[1]);
@@ -108,7 +109,7 @@ namespace Host
 			return !Application.quitRequested;
 		}
 
-		/// <summary>The loaded scene and every active object with its label, sprite or slider.</summary>
+		/// <summary>The loaded scene and every active object with its label, sprite or slider; buttons are marked as tappable.</summary>
 		public static string Show()
 		{
 			var sb = new StringBuilder("scene " + Application.loadedLevelName + "\n");
@@ -121,6 +122,7 @@ namespace Host
 				if (label != null && label.enabled) sb.Append(" \"" + label.text + "\"");
 				if (sprite != null) sb.Append(" [" + sprite.spriteName + "]");
 				if (slider != null) sb.Append(" =" + slider.value.ToString(CultureInfo.InvariantCulture));
+				if (go.GetComponent<UIEventListener>() != null) sb.Append(" <tap>");
 				sb.Append('\n');
 			}
 			foreach (string label in GUI.labels) sb.Append("gui \"" + label + "\"\n");

@@ -11,7 +11,7 @@ namespace Host
 			Scene.Register("cover", Cover);
 			Scene.Register("loading", () => Go("Loading").Add<Loading>());
 			Scene.Register("level0", Menu);
-			Scene.Register("comic", () => Go("Comic").Add<Comic>());
+			Scene.Register("comic", Comic);
 		}
 
 		public static GameObject Camera()
@@ -39,6 +39,13 @@ namespace Host
 			cover.Anim("intro", ("intro", Clip().Event(2f, "AnimEnd")));
 		}
 
+		static void Comic()
+		{
+			GameObject comic = Go("Comic");
+			comic.Add<Comic>();
+			Go("CloseComic", comic.transform).Tap(comic, "CloseComic");
+		}
+
 		/// <summary>The menu scene: MenuManager's panels, the forms under MenuScripts, the tutorial and the daily prize.</summary>
 		static void Menu()
 		{
@@ -51,9 +58,13 @@ namespace Host
 			Transform sections = Go(MenuConst.MENU_SECTION, ui, active: false).transform;
 			Go("SectionsTitle", up, active: false);
 			Go("SectionsBar", down, active: false);
-			SectionForm sf = Go(MenuConst.MENU_SECTION, ms).Add<SectionForm>();
-			sf.startGameAnim = Go("StartGame", sections);
-			sf.lockAnim = Sprite("Lock", sections, "lock", false).gameObject;
+			GameObject sectionForm = Go(MenuConst.MENU_SECTION, ms);
+			SectionForm sf = sectionForm.Add<SectionForm>();
+			sf.startGameAnim = Go("StartGame", sections).Tap(sectionForm, "startGame");
+			sf.lockAnim = Sprite("Lock", sections, "lock", false).gameObject.Tap(sectionForm, "startGame");
+			foreach (string button in new[] { "next", "previous", "gotoLevelup", "gotoPlane", "gotoSetting", "gotoSoccer", "gotoHelp" })
+				Go(button, sections).Tap(sectionForm, button);
+			ui.FindChild(MenuConst.MENU_SETTING).FindChild("RestoreBtn").gameObject.Tap(sectionForm, "Restore");
 			GameObject bossInfo = Go("BossInfo", sections);
 			bossInfo.Add<UIAnim>();
 			bossInfo.Anim(null, ("0", Clip().Event(0.3f, "echoBossInfo")));
@@ -71,6 +82,8 @@ namespace Host
 			sf.activeAnim = Go("ActiveAnim", sections, active: false);
 			sf.activeUI = Go("ActiveUI", sections, active: false);
 			sf.activeLabel = Label("ActiveLabel", sf.activeUI.transform);
+			Go("ActiveGame", sf.activeUI.transform).Tap(sectionForm, "ActiveGame");
+			Go("CancelActive", sf.activeUI.transform).Tap(sectionForm, "CancelActive");
 			Guide(ms);
 			GameObject money = Go("MoneyBar");
 			Label("Money", money.transform);
@@ -79,7 +92,9 @@ namespace Host
 			GameObject prize = Go("Prize", prizePanel.transform);
 			for (int i = 1; i <= 7; i++) Sprite("Sprite" + i, prize.transform, "day" + i, false);
 			prize.Add<PrizeScript>(p => p.label = Label("PrizeLabel", prize.transform));
+			Go("getPrize", prize.transform).Tap(prize, "getPrize");
 			GameObject menu = Go("MenuManager");
+			Go("Pay", money.transform).Tap(menu, "Pay");
 			menu.Sound();
 			menu.Add<MenuManager>(m =>
 			{
@@ -102,8 +117,14 @@ namespace Host
 		/// <summary>The forms that work in both menu scenes: Levelup, Recharge and Dialog (battle opens them too).</summary>
 		public static void MenuForms(Transform ms, Transform ui, Transform up)
 		{
+			bool battle = Application.loadedLevelName != "level0";
 			Transform lv = Go(MenuConst.MENU_LEVELUP, ui, active: false).transform;
-			Go(MenuConst.MENU_LEVELUP, ms).Add<LevelupForm>(f =>
+			GameObject levelup = Go(MenuConst.MENU_LEVELUP, ms);
+			Go("bodyLevelup", lv).Tap(levelup, "bodyLevelup");
+			Go("wingmanLevelup", lv).Tap(levelup, "wingmanLevelup");
+			Go("back", lv).Tap(levelup, battle ? "backInBattle" : "back");
+			Go("gotoRechange", lv).Tap(levelup, battle ? "gotoRechangeInBattle" : "gotoRechange");
+			levelup.Add<LevelupForm>(f =>
 			{
 				f.bodyCostLabel = Label("BodyCost", lv);
 				f.wingCostLabel = Label("WingCost", lv);
@@ -121,24 +142,30 @@ namespace Host
 				Go("Button", box);
 				Label("Label", box);
 			}
-			Go(MenuConst.MENU_PAY, ms).Add<RechargeManager>(r =>
+			GameObject recharge = Go(MenuConst.MENU_PAY, ms);
+			recharge.Add<RechargeManager>(r =>
 			{
 				r.rechargePanel = panel;
 				r.pre = Go("Waiting", active: false);
 			});
 			Transform dlg = Go("Dialog", ui, active: false).transform;
-			Go("Dialog", ms).Add<Dialog>(d =>
+			GameObject dialog = Go("Dialog", ms);
+			dialog.Add<Dialog>(d =>
 			{
 				d.up = up.FindChild("DialogUp").gameObject;
 				d.ui = dlg.gameObject;
 				d.label = Label("DialogLabel", dlg).gameObject;
-				d.singleEnsureBtn = Go("SingleEnsureBtn", dlg);
-				d.ensureBtn = Go("EnsureBtn", dlg);
-				d.cancelBtn = Go("CancelBtn", dlg);
+				d.singleEnsureBtn = Go("SingleEnsureBtn", dlg).Tap(dialog, "ensure");
+				d.ensureBtn = Go("EnsureBtn", dlg).Tap(dialog, "ensure");
+				d.cancelBtn = Go("CancelBtn", dlg).Tap(dialog, "cancel");
 				d.riseSprite = Sprite("RiseSprite", dlg);
 				d.exitSprite = Go("ExitSprite", dlg);
 			});
-			if (Application.loadedLevelName != "level0") return;
+			if (battle)
+			{
+				Go("back", pay).Tap(recharge, "backInBattle");
+				return;
+			}
 			Transform soccer = Go(MenuConst.MENU_SOCCER, ui, active: false).transform;
 			Go(MenuConst.MENU_SOCCER, ms).Add<SoccerForm>(f =>
 			{
@@ -155,6 +182,8 @@ namespace Host
 			});
 			Transform setting = Go(MenuConst.MENU_SETTING, ui, active: false).transform;
 			GameObject settingForm = Go(MenuConst.MENU_SETTING, ms);
+			foreach (Transform panelWithBack in new[] { setting, soccer, pay })
+				Go("back", panelWithBack).Tap(settingForm, "back");
 			settingForm.Add<SettingForm>(f =>
 			{
 				f.soundSlider = Go("SoundSlider", setting);
@@ -163,10 +192,15 @@ namespace Host
 				f.musicSlider.Add<UISlider>(s => { s.eventReceiver = settingForm; s.functionName = "MusicValueChanged"; });
 				f.restoreBtn = Go("RestoreBtn", setting);
 			});
-			Label("HelpText", Go(MenuConst.MENU_HELP, ui, active: false).transform, "拖动或方向键移动战机，自动射击");
+			Transform help = Go(MenuConst.MENU_HELP, ui, active: false).transform;
+			Label("HelpText", help, "拖动或方向键移动战机，自动射击");
+			Go("back", help).Tap(settingForm, "back");
 			Go(MenuConst.MENU_HELP, ms).Add<FormInit>();
 			Transform plane = Go(MenuConst.MENU_PLANE, ui, active: false).transform;
-			Go(MenuConst.MENU_PLANE, ms).Add<PlaneForm>(f =>
+			GameObject planeForm = Go(MenuConst.MENU_PLANE, ms);
+			foreach (string button in new[] { "next", "previous", "buy", "back", "gotoRechange" })
+				Go(button, plane).Tap(planeForm, button);
+			planeForm.Add<PlaneForm>(f =>
 			{
 				f.animLabel = Label("AnimLabel", plane).gameObject;
 				f.descLabel = Label("DescLabel", plane).gameObject;
@@ -176,19 +210,22 @@ namespace Host
 				f.stars = Stars("Stars", plane);
 			});
 			Transform shop = Go(MenuConst.MENU_SHOP, ui, active: false).transform;
-			Go(MenuConst.MENU_SHOP, ms).Add<ShopManager>(f =>
+			GameObject shopForm = Go(MenuConst.MENU_SHOP, ms);
+			foreach (string button in new[] { "startGame", "gotoRechange" })
+				Go(button, shop).Tap(shopForm, button);
+			shopForm.Add<ShopManager>(f =>
 			{
 				f.objects = new GameObject[4];
 				for (int i = 0; i < 3; i++)
 				{
-					GameObject box = Go("Box" + (i + 1), shop, x: -2 + 2 * i);
+					GameObject box = Go("Box" + (i + 1), shop, x: -2 + 2 * i).Tap(shopForm, "buyItem" + i);
 					Label("costLabel", box.transform);
 					Label("nameLabel", box.transform);
 					Label("descLabel", box.transform);
 					Go("Icon", box.transform, "ItemAnim" + (i + 1));
 					f.objects[i] = box;
 				}
-				f.objects[3] = Go("BackButton", shop);
+				f.objects[3] = Go("BackButton", shop).Tap(shopForm, "back");
 				f.itemBox2 = f.objects[2];
 			});
 		}
@@ -202,9 +239,12 @@ namespace Host
 			GameObject show = Go("showDialog", guid.transform, active: false);
 			GameObject text = Label("textLabel", show.transform).gameObject;
 			text.Add<DialogLabel>();
-			foreach (string button in new[] { "gotoLevelup", "bodyLevelup", "back", "gotoPlane", "next", "startGame", "shopStart", "useSkill" })
-				Go(button, guid.transform, active: false);
-			Go("GuidManager").Add<GuidManager>(g =>
+			string[] buttons = { "gotoLevelup", "bodyLevelup", "back", "gotoPlane", "next", "startGame", "shopStart", "useSkill" };
+			foreach (string button in buttons) Go(button, guid.transform, active: false);
+			GameObject manager = Go("GuidManager");
+			foreach (string button in buttons) guid.transform.FindChild(button).gameObject.Tap(manager, button);
+			show.Tap(manager, "touchDialog");
+			manager.Add<GuidManager>(g =>
 			{
 				g.levelup = ms.FindChild(MenuConst.MENU_LEVELUP).gameObject;
 				g.plane = ms.FindChild(MenuConst.MENU_PLANE)?.gameObject;

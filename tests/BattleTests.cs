@@ -17,7 +17,7 @@ public class BattleTests
 		Assert.Equal(Play.GM.kill + "", Play.Text("RecordPanel/Kill"));
 		Assert.Equal("[00ff00]" + Play.GM.soccer + "[-]", Play.Text("RecordPanel/Soccer"));
 		Assert.Equal(2, Play.GM.maxLevel);
-		play.Do("click BattleManager ExitGame", "wait 1");
+		play.Do("click RecordPanel/ExitGame", "wait 1");
 		Assert.Equal("level0", Application.loadedLevelName);
 		Assert.Equal(2, PlayerPrefs.GetInt("maxLevel", 1));
 	}
@@ -91,19 +91,19 @@ public class BattleTests
 	{
 		var play = Play.Battle(monsters: false);
 		Play.GM.addTempItem(4);
-		play.Do("click BattleManager useSkill");
+		play.Do("click GamePanel/useSkill");
 		Assert.True(Play.Player.isSkill);
 		Assert.Equal((0, 1), (Play.GM.getTempItemCount(4), Play.GM.getPackItemCount(4)));
 		play.Do("wait 2");
 		Assert.False(Play.Player.isSkill);
 		Assert.False(Play.Player.outOfcontrol);
 		Assert.Null(GameObject.Find("101(Clone)"));
-		play.Do("click BattleManager useSkill", "wait 2");
+		play.Do("click GamePanel/useSkill", "wait 2");
 		Assert.Equal(0, Play.GM.getPackItemCount(4));
-		play.Do("click BattleManager useSkill");
+		play.Do("click GamePanel/useSkill");
 		Assert.Equal("消耗600星钻释放全屏技能", Dialog());
 		Assert.True(Play.GM.timeStop);
-		play.Do("click MenuScripts/Dialog ensure");
+		play.Do("click ui/Dialog/EnsureBtn");
 		Assert.Equal(900, Play.GM.money);
 		Assert.True(Play.Player.isSkill);
 		Assert.False(Play.GM.timeStop);
@@ -112,17 +112,17 @@ public class BattleTests
 	[Fact]
 	public void The_shield_uses_a_pack_item_and_offers_to_buy_without()
 	{
-		var play = Play.Battle(monsters: false).Do("click BattleManager LoadDef");
+		var play = Play.Battle(monsters: false).Do("click GamePanel/LoadDef");
 		Assert.True(Play.Player.isDef);
 		Assert.NotNull(Play.Player.defObject);
 		Assert.Equal(0, Play.GM.getPackItemCount(2));
 		play.Do("wait 5.5");
 		Assert.False(Play.Player.isDef);
 		Assert.Null(GameObject.Find("HUDUN(Clone)"));
-		play.Do("click BattleManager LoadDef");
+		play.Do("click GamePanel/LoadDef");
 		Assert.Equal("消耗650星钻立即获得超级护盾", Dialog());
 		Assert.True(Play.GM.openBprotect);
-		play.Do("click MenuScripts/Dialog cancel");
+		play.Do("click ui/Dialog/CancelBtn");
 		Assert.False(Play.GM.timeStop);
 	}
 
@@ -131,9 +131,9 @@ public class BattleTests
 	{
 		var play = Play.Battle(monsters: false);
 		Play.Player.hp = 10;
-		play.Do("click BattleManager addBlood");
+		play.Do("click GamePanel/addBlood");
 		Assert.Equal("消耗300星钻恢复生命", Dialog());
-		play.Do("click MenuScripts/Dialog ensure");
+		play.Do("click ui/Dialog/EnsureBtn");
 		Assert.Equal(14f, Play.Player.hp);
 		Assert.Equal(1200, Play.GM.money);
 	}
@@ -141,29 +141,29 @@ public class BattleTests
 	[Fact]
 	public void Pause_resume_and_exit_to_the_menu()
 	{
-		var play = Play.Battle().Do("click BattleManager Pause");
+		var play = Play.Battle().Do("click GamePanel/Pause");
 		float run = Play.GM.runTime;
 		play.Do("wait 1");
 		Assert.Equal(0f, Time.timeScale);
 		Assert.Equal(run, Play.GM.runTime);
 		Assert.True(Play.Active("PausePanel"));
-		play.Do("click BattleManager backToGame", "wait 0.5");
+		play.Do("click PausePanel/backToGame", "wait 0.5");
 		Assert.True(Play.GM.runTime > run);
-		play.Do("click BattleManager Pause", "click BattleManager ExitGame", "wait 1");
+		play.Do("click GamePanel/Pause", "click PausePanel/ExitGame", "wait 1");
 		Assert.Equal("level0", Application.loadedLevelName);
 	}
 
 	[Fact]
 	public void Level_up_in_battle_and_back()
 	{
-		var play = Play.Battle(monsters: false).Do("click BattleManager gotoLevelup");
+		var play = Play.Battle(monsters: false).Do("click GamePanel/gotoLevelup");
 		Assert.True(Play.Active("ui/Levelup"));
 		Assert.False(Play.Player.gameObject.activeSelf);
 		Assert.NotNull(GameObject.Find("fuckplayer1(Clone)"));
-		play.Do("click MenuScripts/Levelup bodyLevelup");
+		play.Do("click ui/Levelup/bodyLevelup");
 		Assert.Equal(1400, Play.GM.money);
 		Assert.Equal(2, Play.Player.baseCLevel);
-		play.Do("click MenuScripts/Levelup backInBattle", "wait 0.1");
+		play.Do("click ui/Levelup/back", "wait 0.1");
 		Assert.True(Play.Player.gameObject.activeSelf);
 		Assert.False(Play.GM.timeStop);
 		Assert.False(Play.Active("ui/Levelup"));
@@ -180,17 +180,17 @@ public class BattleTests
 		Assert.Equal(0f, Time.timeScale);
 		Assert.Equal("花费6.5元复活", Dialog());
 		Assert.Equal("fh", Play.Find<UISprite>("ui/Dialog/RiseSprite").spriteName);
-		play.Do("click MenuScripts/Dialog ensure", "wait 0.1");
+		play.Do("click ui/Dialog/EnsureBtn", "wait 0.1");
 		Assert.True(Play.Player.isDead);
 		Assert.Equal("花费6.5元复活", Dialog());
 		PayUnity.PayNext();
-		play.Do("click MenuScripts/Dialog ensure", "wait 0.1");
+		play.Do("click ui/Dialog/EnsureBtn", "wait 0.1");
 		Assert.False(Play.Player.isDead);
 		Assert.Equal(Play.Player.hpMax, Play.Player.hp);
 		Assert.True(Play.Player.isDef);
 		Assert.Null(Dialog());
 		Play.Player.Hurt(100);
-		play.Do("wait 1.5", "click MenuScripts/Dialog cancel", "wait 1");
+		play.Do("wait 1.5", "click ui/Dialog/CancelBtn", "wait 1");
 		Assert.Equal("level0", Application.loadedLevelName);
 	}
 
@@ -199,14 +199,14 @@ public class BattleTests
 	{
 		string prefs = System.IO.Path.GetTempFileName();
 		System.IO.File.WriteAllText(prefs, "guidIndex\t10\n");
-		var play = new Play("cover", prefs: prefs).Do("wait 2.5", "key Space", "wait 1.5", "click Prize getPrize", "click MenuScripts/Sections startGame", "wait 1");
+		var play = new Play("cover", prefs: prefs).Do("wait 2.5", "key Space", "wait 1.5", "click PrizePanel/Prize/getPrize", "click ui/Sections/StartGame", "wait 1");
 		Assert.True(Play.Active("Guide/shopStart"));
-		play.Do("click GuidManager shopStart", "wait 3");
+		play.Do("click Guide/shopStart", "wait 3");
 		Assert.True(Play.Active("Guide/showDialog"));
-		play.Do("click GuidManager touchDialog", "click GuidManager touchDialog", "click GuidManager touchDialog", "click GuidManager touchDialog", "wait 6");
+		play.Do("click Guide/showDialog", "click Guide/showDialog", "click Guide/showDialog", "wait 6");
 		Assert.True(Play.GM.kill > 0);
 		Assert.True(Play.Active("Guide/useSkill"));
-		play.Do("click GuidManager useSkill", "wait 0.1");
+		play.Do("click Guide/useSkill", "wait 0.1");
 		Assert.True(Play.Player.isSkill);
 		Assert.False(Play.GM.timeStop);
 		Assert.Equal(13, Play.GM.guidIndex);
@@ -231,7 +231,7 @@ public class BattleTests
 	{
 		var play = Play.Menu();
 		Play.GM.currentLevel = Play.GM.maxLevel = 3;
-		play.Do("click MenuScripts/Shop startGame", "wait 1.2");
+		play.Do("click ui/Sections/StartGame", "click ui/Dialog/CancelBtn", "wait 0.5", "click ui/Shop/startGame", "wait 1.2");
 		Monster first = Play.GM.monsterList.Cast<GameObject>().First().GetComponent<Monster>();
 		Assert.Equal(24 * 4, first.hpMax);
 	}
@@ -291,7 +291,7 @@ public class BattleTests
 	{
 		var play = Play.Menu();
 		Play.GM.getCurrentPlayerSave().cStgLevel = 4;
-		play.Do("click MenuScripts/Shop startGame", "wait 0.6");
+		play.Do("click ui/Sections/StartGame", "wait 0.5", "click ui/Shop/startGame", "wait 0.6");
 		MonsterManager.instance.stopGenMonster();
 		play.Do("wait 2");
 		Play.Drop("4");

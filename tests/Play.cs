@@ -49,7 +49,7 @@ public class Play
 	/// <summary>From the menu into level1, after the fly-in; without monsters the waves are stopped at once.</summary>
 	public static Play Battle(bool monsters = true)
 	{
-		Play play = Menu().Do("click MenuScripts/Shop startGame", "wait 0.6");
+		Play play = Menu().Do("click ui/Sections/StartGame", "wait 0.5", "click ui/Shop/startGame", "wait 0.6");
 		if (!monsters) MonsterManager.instance.stopGenMonster();
 		return play.Do("wait 2");
 	}
@@ -70,8 +70,11 @@ public class Play
 
 	public Play Do(params string[] commands)
 	{
+		int before = Out.ToString().Length;
 		foreach (string c in commands) Game.Run(c);
 		Assert.True(Scene.errors.Count == 0, string.Join("\n", Scene.errors));
+		string said = Out.ToString().Substring(before);
+		Assert.False(said.Contains("no active object") || said.Contains("is not a button"), said);
 		return this;
 	}
 
