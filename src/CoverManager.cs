@@ -57,7 +57,7 @@ public class CoverManager : MonoBehaviour {
 				control=false;
                 
 				GameDataManager.Load();
-                GameManager.getInstance().loadScence="level0";
+                GameManager.getInstance().loadScence=GameDataManager.gameData.comicPlayed==0?"comic":"level0";
 				Application.LoadLevel("loading");
 			}
 		}

@@ -24,7 +24,7 @@ public class GameData
 	public string pack = "4,1;2,1;";
 	public string temp = string.Empty;
 	public string character = "1,1,1;";
-	public int comicPlayed = 1;
+	public int comicPlayed = 0;
 
 	public GameData ()
 	{

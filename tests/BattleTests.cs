@@ -198,7 +198,7 @@ public class BattleTests
 	public void The_tutorial_starts_the_battle_from_the_shop_and_guides_the_skill()
 	{
 		string prefs = System.IO.Path.GetTempFileName();
-		System.IO.File.WriteAllText(prefs, "guidIndex\t10\n");
+		System.IO.File.WriteAllText(prefs, "comicPlayed\t1\nguidIndex\t10\n");
 		var play = new Play("cover", prefs: prefs).Do("wait 2.5", "key Space", "wait 1.5", "click PrizePanel/Prize/getPrize", "click ui/Sections/StartGame", "wait 1");
 		Assert.True(Play.Active("Guide/shopStart"));
 		play.Do("click Guide/shopStart", "wait 3");

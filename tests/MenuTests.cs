@@ -6,18 +6,24 @@ using Xunit;
 public class MenuTests
 {
 	[Fact]
-	public void Title_waits_for_the_intro_then_a_key_goes_through_loading_to_the_menu()
+	public void Title_waits_for_the_intro_then_a_key_shows_a_new_player_the_comic_once_and_goes_to_the_menu()
 	{
-		var play = new Play("cover").Do("wait 1", "key Space", "wait 1.5");
+		string prefs = Path.GetTempFileName();
+		var play = new Play("cover", prefs: prefs).Do("wait 1", "key Space", "wait 1.5");
 		Assert.Equal("cover", Application.loadedLevelName);
 		play.Do("wait 1", "key Space", "wait 0.2");
 		Assert.Equal("loading", Application.loadedLevelName);
 		play.Do("wait 1");
+		Assert.Equal("comic", Application.loadedLevelName);
+		play.Do("click Comic/CloseComic", "wait 1");
 		Assert.Equal("level0", Application.loadedLevelName);
+		Assert.Equal(1, PlayerPrefs.GetInt("comicPlayed", 0));
 		Assert.Equal(6, RechargeManager.payList.Count);
 		Assert.Equal(650f, RechargeManager.getRiseMoney());
 		Assert.Equal(1f, AudioListener.volume);
 		Assert.Equal("Sections", MenuManager.openMenu);
+		new Play("cover", prefs: prefs).Do("wait 2.5", "key Space", "wait 1.5");
+		Assert.Equal("level0", Application.loadedLevelName);
 	}
 
 	[Fact]
@@ -258,12 +264,5 @@ public class MenuTests
 		Assert.False(play.Game.Run("wait 0.1"));
 		Assert.True(Application.quitRequested);
 		Assert.Equal(1234, PlayerPrefs.GetInt("money", 0));
-	}
-
-	[Fact]
-	public void Comic_closes_to_the_menu()
-	{
-		new Play("comic").Do("click Comic/CloseComic", "wait 1");
-		Assert.Equal("level0", Application.loadedLevelName);
 	}
 }

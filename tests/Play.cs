@@ -21,7 +21,7 @@ public class Play
 	public readonly StringWriter Out = new StringWriter();
 	public readonly Host.Game Game;
 
-	/// <summary>Starts the host at the scene; without the tutorial unless asked, with its prefs file if given.</summary>
+	/// <summary>Starts the host at the scene as a returning player who saw the comic, without the tutorial unless asked; with its prefs file if given.</summary>
 	public Play(string scene = "cover", bool tutorial = false, string prefs = null)
 	{
 		foreach (var kv in initial)
@@ -33,7 +33,7 @@ public class Play
 		if (prefs == null)
 		{
 			prefs = Path.GetTempFileName();
-			if (!tutorial) File.WriteAllText(prefs, "guidIndex\t99\n");
+			File.WriteAllText(prefs, "comicPlayed\t1\n" + (tutorial ? "" : "guidIndex\t99\n"));
 		}
 		PlayerPrefs.FilePath = prefs;
 		Game = new Host.Game(Out);
