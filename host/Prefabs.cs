@@ -118,13 +118,13 @@ namespace Host
 			return g;
 		}
 
-		/// <summary>The super bullet's beam: a child tagged superbullet reaches up the screen.</summary>
+		/// <summary>The super bullet's beam: a thin column tagged superbullet from the ship at its battle height (-3.5) to the top of the play field (6.4).</summary>
 		static GameObject Beam(string name)
 		{
 			GameObject g = Bullet(name);
-			GameObject ray = Go("ray", g.transform, "superbullet", y: 5f);
+			GameObject ray = Go("ray", g.transform, "superbullet", y: 4.95f);
 			ray.Add<SuperBullet>(s => s.bullet = g);
-			ray.Body(4.5f);
+			ray.Add<BoxCollider>(c => c.size = new Vector3(0.5f, 9.9f, 0));
 			return g;
 		}
 

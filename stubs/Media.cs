@@ -109,10 +109,45 @@ namespace UnityEngine
 	{
 		public float radius = 0.5f;
 
-		internal float WorldRadius()
+		internal virtual float WorldRadius()
 		{
 			Vector3 s = transform.lossyScale;
 			return radius * Math.Max(Math.Abs(s.x), Math.Abs(s.y));
+		}
+
+		internal virtual Vector3 WorldCenter() { return transform.position; }
+
+		internal virtual Vector2 WorldHalfSize() { return new Vector2(0, 0); }
+
+		/// <summary>Circles and axis-aligned boxes overlap when the gap between their cores is within their radii.</summary>
+		internal bool Overlaps(Collider other)
+		{
+			Vector3 p = WorldCenter(), q = other.WorldCenter();
+			Vector2 h = WorldHalfSize(), k = other.WorldHalfSize();
+			float dx = Math.Max(Math.Abs(p.x - q.x) - h.x - k.x, 0), dy = Math.Max(Math.Abs(p.y - q.y) - h.y - k.y, 0);
+			float r = WorldRadius() + other.WorldRadius();
+			return dx * dx + dy * dy <= r * r;
+		}
+	}
+
+	/// <summary>A trigger box in the x-y plane, axis-aligned; size and center are in its object's units.</summary>
+	public class BoxCollider : Collider
+	{
+		public Vector3 size = new Vector3(1, 1, 1);
+		public Vector3 center;
+
+		internal override float WorldRadius() { return 0; }
+
+		internal override Vector3 WorldCenter()
+		{
+			Vector3 s = transform.lossyScale;
+			return transform.position + new Vector3(center.x * s.x, center.y * s.y, 0);
+		}
+
+		internal override Vector2 WorldHalfSize()
+		{
+			Vector3 s = transform.lossyScale;
+			return new Vector2(Math.Abs(size.x * s.x) / 2, Math.Abs(size.y * s.y) / 2);
 		}
 	}
 

@@ -309,20 +309,13 @@ namespace UnityEngine
 			var now = new HashSet<(Collider, Collider)>();
 			var enter = new List<(Collider, Collider)>();
 			for (int i = 0; i < live.Count; i++)
-			{
-				Vector3 p = live[i].transform.position;
-				float r = live[i].WorldRadius();
 				for (int j = i + 1; j < live.Count; j++)
 				{
-					Vector3 q = live[j].transform.position;
-					float rr = r + live[j].WorldRadius();
-					float dx = p.x - q.x, dy = p.y - q.y;
-					if (dx * dx + dy * dy > rr * rr) continue;
+					if (!live[i].Overlaps(live[j])) continue;
 					var key = (live[i], live[j]);
 					now.Add(key);
 					if (!contacts.Contains(key)) enter.Add(key);
 				}
-			}
 			contacts.Clear();
 			contacts.UnionWith(now);
 			foreach (var (a, b) in enter)

@@ -261,6 +261,21 @@ public class BattleTests
 		Assert.True(circle == null);
 	}
 
+	[Fact]
+	public void The_super_bullet_beam_hurts_a_monster_on_screen_that_the_ship_moves_under()
+	{
+		var play = Play.Battle(monsters: false);
+		Play.Drop("8");
+		var go = (GameObject)Object.Instantiate(Resources.Load("Prefabs/Monsters/M3"), MonsterManager.monsterSpawns[4], Quaternion.identity);
+		var side = new Vector3(2.5f, 3f, 0);
+		Monster monster = go.GetComponent<Monster>();
+		monster.initMonster("M3", 1000, 0, 4, 4f, side, side, 100, false, null, null, null, null, null, null, 0);
+		play.Do("wait 1");
+		Assert.Equal(1000f, monster.hp);
+		play.Do("key RightArrow 0.5", "wait 0.1");
+		Assert.Equal(1000 - 20 * 1.1f, monster.hp, 3);
+	}
+
 	static GameObject Monster(int pos, int move, float speed)
 	{
 		Vector3 spawn = MonsterManager.monsterSpawns[pos];
