@@ -26,21 +26,21 @@ public class Clip : MonoBehaviour
 	{
 		if (isBlood) {
 			if (!isVer) {
-				// Steps z down toward size while the gap is larger than step; the w writes in the
-				// else branches use size as a height.
+				// Steps z down, or up, toward size while the gap is larger than step, then snaps it
+				// to size.
 				if (panel.clipRange.z - size > step) {
 					float z = panel.clipRange.z - step;
 					panel.clipRange = new Vector4 (panel.clipRange.x, panel.clipRange.y, z, panel.clipRange.w);
-				} else {
+				} else if (panel.clipRange.z > size) {
 					float z = size;
-					panel.clipRange = new Vector4 (panel.clipRange.x, panel.clipRange.y, panel.clipRange.z, z);
+					panel.clipRange = new Vector4 (panel.clipRange.x, panel.clipRange.y, z, panel.clipRange.w);
 				}
-				if (panel.clipRange.z - size < step) {
+				if (size - panel.clipRange.z > step) {
 					float z = panel.clipRange.z + step;
 					panel.clipRange = new Vector4 (panel.clipRange.x, panel.clipRange.y, z, panel.clipRange.w);
-				} else {
+				} else if (panel.clipRange.z < size) {
 					float z = size;
-					panel.clipRange = new Vector4 (panel.clipRange.x, panel.clipRange.y, panel.clipRange.z, z);
+					panel.clipRange = new Vector4 (panel.clipRange.x, panel.clipRange.y, z, panel.clipRange.w);
 				}
 			} else {
 				if (panel.clipRange.w > size) {

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 using System.Collections;
 using System.Collections.Generic;
 using System.Xml;
@@ -36,7 +37,7 @@ public class GameManager {
 		public float rate;
 		/// <summary>
 		/// All numeric arguments are parsed with int.Parse and float.Parse, which throw on empty or
-		/// malformed attribute text and use the current culture's number format.
+		/// malformed attribute text; decimals are read with a dot whatever the device's culture.
 		/// </summary>
 		public CStrengthen(string id, string level, string cost, string hp, string bulletId, string bulletDelay, string bulletTimes, string rate) {
 			this.id = id;
@@ -44,9 +45,9 @@ public class GameManager {
 			this.cost = int.Parse (cost);
 			this.hp = int.Parse (hp);
 			this.bulletId = bulletId;
-			this.rate = float.Parse(rate);
-			this.bulletDelay = float.Parse(bulletDelay);
-			this.bulletTimes = float.Parse(bulletTimes);
+			this.rate = float.Parse(rate, CultureInfo.InvariantCulture);
+			this.bulletDelay = float.Parse(bulletDelay, CultureInfo.InvariantCulture);
+			this.bulletTimes = float.Parse(bulletTimes, CultureInfo.InvariantCulture);
 		}
 	}
 
@@ -59,9 +60,9 @@ public class GameManager {
 		public SuperBullet(string id, string bulletId, string bulletDelay, string bulletTimes, string rate) {
 			this.id = id;
 			this.bulletId = bulletId;
-			this.rate = float.Parse(rate);
-			this.bulletDelay = float.Parse(bulletDelay);
-			this.bulletTimes = float.Parse(bulletTimes);
+			this.rate = float.Parse(rate, CultureInfo.InvariantCulture);
+			this.bulletDelay = float.Parse(bulletDelay, CultureInfo.InvariantCulture);
+			this.bulletTimes = float.Parse(bulletTimes, CultureInfo.InvariantCulture);
 		}
 	}
 	public class WStrengthen {
@@ -77,9 +78,9 @@ public class GameManager {
 			this.level = int.Parse(level);
 			this.cost = int.Parse (cost);
 			this.bulletId = bulletId;
-			this.rate = float.Parse(rate);
-			this.bulletDelay = float.Parse(bulletDelay);
-			this.bulletTimes = float.Parse(bulletTimes);
+			this.rate = float.Parse(rate, CultureInfo.InvariantCulture);
+			this.bulletDelay = float.Parse(bulletDelay, CultureInfo.InvariantCulture);
+			this.bulletTimes = float.Parse(bulletTimes, CultureInfo.InvariantCulture);
 		}
 	}
 	public class Item {
@@ -99,8 +100,8 @@ public class GameManager {
 			this.id = id;
 			this.prefab = prefab;
 			this.type = int.Parse(type);
-			this.time = float.Parse(time);
-			this.value = float.Parse (value);
+			this.time = float.Parse(time, CultureInfo.InvariantCulture);
+			this.value = float.Parse (value, CultureInfo.InvariantCulture);
 		}
 	}
 	public class Character {
@@ -159,12 +160,12 @@ public class GameManager {
 			string[] split1 = rotations.Split (',');
 			this.rotations = new float[split1.Length];
 			for (int i = 0; i < split1.Length; ++i) {
-				this.rotations [i] = float.Parse (split1 [i]);
+				this.rotations [i] = float.Parse (split1 [i], CultureInfo.InvariantCulture);
 			}
 			string[] split2 = speeds.Split (',');
 			this.speeds = new float[split2.Length];
 			for (int i = 0; i < split2.Length; ++i) {
-				this.speeds [i] = float.Parse (split2 [i]);
+				this.speeds [i] = float.Parse (split2 [i], CultureInfo.InvariantCulture);
 			}
 			string[] split3 = curves.Split (',');
 			this.curves = new int[split3.Length];
@@ -179,7 +180,7 @@ public class GameManager {
 				string[] split4 = angles.Split (',');
 				this.angles = new float[split4.Length];
 				for (int i = 0; i < split4.Length; ++i) {
-					this.angles [i] = float.Parse (split4 [i]);
+					this.angles [i] = float.Parse (split4 [i], CultureInfo.InvariantCulture);
 				}
 			}
 			if (range.Equals("null")) {
@@ -188,7 +189,7 @@ public class GameManager {
 				string[] split4 = range.Split (',');
 				this.range = new float[split4.Length];
 				for (int i = 0; i < split4.Length; ++i) {
-					this.range [i] = float.Parse (split4 [i]);
+					this.range [i] = float.Parse (split4 [i], CultureInfo.InvariantCulture);
 				}
 			}
 			if (damage.Equals ("null")) {
@@ -197,7 +198,7 @@ public class GameManager {
 				string[] split5 = damage.Split (',');
 				this.damage = new float[split5.Length];
 				for (int i = 0; i < split5.Length; ++i) {
-					this.damage [i] = float.Parse (split5 [i]);
+					this.damage [i] = float.Parse (split5 [i], CultureInfo.InvariantCulture);
 				}
 			}
 		}

@@ -81,10 +81,9 @@ public class Gift : MonoBehaviour {
 			}
 			
 			PlayerControl player = GameManager.getInstance().playerControl;
-			// Once the pickup enters the magic trigger it keeps homing even after magic ends. In
-			// that branch player is dereferenced without a null check. Homing speed is three times
-			// the fall speed, 15 units per second.
-			if ((player != null && player.isMagic>0 && !player.outOfcontrol) || this.isInMagic) {
+			// Once the pickup enters the magic trigger it keeps homing even after magic ends.
+			// Homing speed is three times the fall speed, 15 units per second.
+			if (player != null && ((player.isMagic>0 && !player.outOfcontrol) || this.isInMagic)) {
 				
 				Vector2 vel = PlaneUtil.moveToTarget (this.transform.position, player.transform.position, this.speed * 3);
 				

@@ -151,13 +151,11 @@ public class GiftUse : MonoBehaviour {
             return;
         }
         time -= Time.deltaTime;
-        // Both checks can pass in one frame, so DestoryItem may run twice before the object is
-        // gone.
         if (time <= 0)
         {
             DestoryItem();
         }
-        if (GameManager.getInstance().playerControl.isDead)
+        else if (GameManager.getInstance().playerControl.isDead)
         {
             DestoryItem();
         }
@@ -165,7 +163,11 @@ public class GiftUse : MonoBehaviour {
 
     void removeSuperBullet()
     {
-        GameManager.getInstance().playerControl.setSuperBullets(false);
+        // As with the shield, super bullets stay while another use of this prefab is registered.
+        if (!GameManager.getInstance().giftUses.ContainsKey(this.item.prefab) || GameManager.getInstance().giftUses[this.item.prefab] == null)
+        {
+            GameManager.getInstance().playerControl.setSuperBullets(false);
+        }
     }
     void removeDefItem()
     {

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 using System.Collections;
 using System;
 using System.Xml;
@@ -64,7 +65,7 @@ public class GuidManager : MonoBehaviour
                 }
                 // id, parent, time, objects and contexts are required, so a missing one throws;
                 // group is optional and -1 means the node does not wait for a monster group.
-                GuidNode node = new GuidNode(element.Attributes["id"].Value, element.Attributes["parent"].Value, float.Parse(element.Attributes["time"].Value), element.Attributes["objects"].Value, element.Attributes["contexts"].Value, group != null ? int.Parse(group) : -1);
+                GuidNode node = new GuidNode(element.Attributes["id"].Value, element.Attributes["parent"].Value, float.Parse(element.Attributes["time"].Value, CultureInfo.InvariantCulture), element.Attributes["objects"].Value, element.Attributes["contexts"].Value, group != null ? int.Parse(group) : -1);
                 guidList.Add(node);
             }
         }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// 主要是初始化怪的类型，然后怪的射击模式
@@ -155,7 +156,7 @@ public class Monster : MonoBehaviour
 
             for (int i = 0; i < bulletDelay.Length; i++)
             {
-                this.bulletDelay[i] = float.Parse(bulletDelay[i]);
+                this.bulletDelay[i] = float.Parse(bulletDelay[i], CultureInfo.InvariantCulture);
             }
         }
 
@@ -214,7 +215,7 @@ public class Monster : MonoBehaviour
             this.lSpeedX = this.speed * m;
             this.lSpeedY = 0;
         }
-        else if (Mathf.Abs(this.lastPos.y - this.targetPos.y) > Mathf.Abs(this.localPostion.x - this.targetPos.x))
+        else if (Mathf.Abs(this.lastPos.y - this.targetPos.y) > Mathf.Abs(this.lastPos.x - this.targetPos.x))
         {
             float m = (this.lastPos.y - this.targetPos.y) == 0 ? 1 : (this.lastPos.y - this.targetPos.y) / Mathf.Abs(this.lastPos.y - this.targetPos.y);
             this.lSpeedY = this.speed * m;
@@ -587,7 +588,7 @@ public class Monster : MonoBehaviour
         }
         else
         {
-            if (degrees > 270)
+            if (degrees > 450)
             {
                 Destroy(gameObject);
             }
@@ -689,7 +690,6 @@ public class Monster : MonoBehaviour
     /// </summary>
     public void Destoryer()
     {
-        this.dropGift();
         Destroy(this.gameObject);
         // Bosses get no explosion here since bossExp already plays.
         if (this.isBoss)
@@ -720,6 +720,8 @@ public class Monster : MonoBehaviour
             Time.timeScale = 0.4f;
             GameManager.getInstance().playerControl.playRecord = 0f;
         }
+        // Dropped after a boss clears the bullet list, so its own gifts stay.
+        this.dropGift();
     }
     private void dropGift()
     {

@@ -116,9 +116,8 @@ public class MonsterBullet : MonoBehaviour
 				transform.Translate(new Vector3(0, -speed * Time.deltaTime, 0));
 				break;
 			case CURVE_CIRCLE://弧线
-				// angle is converted to radians but passed to Rotate, which takes degrees, and it
-				// is applied once per frame, not scaled by deltaTime.
-				float angleTemp = Mathf.PI * angle / 180;
+				// angle is the turn in degrees per second.
+				float angleTemp = angle * Time.deltaTime;
 				transform.Rotate(new Vector3(0, 0, 1), angleTemp);
 				transform.Translate (new Vector3 (0, -speed * Time.deltaTime, 0));
 				break;
@@ -190,9 +189,9 @@ public class MonsterBullet : MonoBehaviour
 				initGoal1();
 				float bianY = this.halfY-this.transform.position.y;
 				float rotate = 0;
-				if(bianY > 0){
-					// Asin needs bianY/R within -1 to 1; R is the initial distance / 3, so values
-					// above 1 give NaN.
+				// Without a monster there is nothing to circle, so it homes on (0, 8) at once.
+				if(bianY > 0 && monster != null){
+					// Asin needs bianY/R within -1 to 1; R is the initial distance / 3.
 					rotate =  Mathf.Asin(bianY/this.R);
 					Debug.Log ("bianY / R" +bianY/R);
 					// Same as rotate * 180 / PI, turning radians into degrees.

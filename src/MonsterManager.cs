@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 using System.Collections;
 using System.Xml;
 using System.Collections.Generic;
@@ -332,7 +333,7 @@ public class MonsterManager : MonoBehaviour {
 
 			this.group=group!=null?int.Parse(group):0;
 			this.id=id.Split(',');
-			this.time=float.Parse(time);
+			this.time=float.Parse(time, CultureInfo.InvariantCulture);
 			this.pos = int.Parse(pos);
 			this.moveType=int.Parse(moveType);
 			
@@ -349,7 +350,7 @@ public class MonsterManager : MonoBehaviour {
 			
 			if(!targetPos.Equals("null")){
 				string[] pos2=targetPos.Split(',');
-				this.targetPos=new Vector3(float.Parse(pos2[0]), float.Parse(pos2[1]), 0);
+				this.targetPos=new Vector3(float.Parse(pos2[0], CultureInfo.InvariantCulture), float.Parse(pos2[1], CultureInfo.InvariantCulture), 0);
 				this.lastPos=defaultTarget;
 			}else{
 				this.targetPos=defaultTarget;
@@ -357,7 +358,7 @@ public class MonsterManager : MonoBehaviour {
 			}
 			this.animPlay=bool.Parse(animPlay);
 			if(!targetDelay.Equals("null")){
-				this.targetDelay=float.Parse(targetDelay);
+				this.targetDelay=float.Parse(targetDelay, CultureInfo.InvariantCulture);
 			}else{
 				this.targetDelay=0;
 			}
@@ -389,7 +390,7 @@ public class MonsterManager : MonoBehaviour {
 				string[] arr=dropChance.Split(',');
 				this.dropChance=new float[arr.Length];
 				for(int i=0;i<arr.Length;i++){
-					this.dropChance[i]=float.Parse(arr[i]);
+					this.dropChance[i]=float.Parse(arr[i], CultureInfo.InvariantCulture);
 				}
 			}else{
 				this.dropChance=null;
@@ -400,14 +401,14 @@ public class MonsterManager : MonoBehaviour {
 				string[] arr=reloadDelay.Split(',');
 				this.reloadDelay=new float[arr.Length];
 				for(int i=0;i<arr.Length;i++){
-					this.reloadDelay[i]=float.Parse(arr[i]);
+					this.reloadDelay[i]=float.Parse(arr[i], CultureInfo.InvariantCulture);
 				}
 			}else{
 				this.reloadDelay=null;
 			}
 
 			this.hp=int.Parse(hp);
-			this.speed=float.Parse(speed);
+			this.speed=float.Parse(speed, CultureInfo.InvariantCulture);
 			this.money=int.Parse(money);
 		}
 	}

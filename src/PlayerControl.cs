@@ -220,9 +220,12 @@ public class PlayerControl : MonoBehaviour
 		{
 			return;
 		}
-		if (this.isPreview && !PlayerControl.stopFire)
+		if (this.isPreview)
 		{
-			this.fire();
+			if (!PlayerControl.stopFire)
+			{
+				this.fire();
+			}
 		}
 		else if (this.FLY_TYPE == 0)
 		{
@@ -800,6 +803,7 @@ public class PlayerControl : MonoBehaviour
 		this.isDead = true;
 		this.skillAnim = null;
 		this.isSkill = false;
+		this.outOfcontrol = false;
 		this.riseTime = 0f;
 		// Cleared so a new revival charge can be started by Rise.
 		PlayerControl.showRecharge = false;

@@ -18,9 +18,9 @@ public class PrizeScript : MonoBehaviour
         int yesterday = PlayerPrefs.GetInt("today", 0);
         int today, differCount;
         today = int.Parse(DateTime.Now.DayOfYear.ToString());
-        // A claim made on day 365 counts as day 0, so day 1 of the next year still differs and the
-        // reward opens again.
-        if(yesterday == 365)
+        // A claim made on day 365 counts as day 0 from the next day on, so day 1 of the next year
+        // still differs and the reward opens again.
+        if(yesterday == 365 && today != yesterday)
         {
             yesterday = 0;
         }

@@ -132,7 +132,7 @@ public class SectionForm : FormInit
         {
             UIPanel p = clipPanels[i];
             // Resets the clip width to 1 so the bars grow again from nearly empty.
-            p.clipRange = new Vector4(p.clipRange.x, p.clipRange.y, 1, p.clipRange.z);
+            p.clipRange = new Vector4(p.clipRange.x, p.clipRange.y, 1, p.clipRange.w);
             Clip pic = p.GetComponent<Clip>();
             if (p.name.Equals("PowerLinePanel"))
             {

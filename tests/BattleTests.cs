@@ -42,6 +42,8 @@ public class BattleTests
 		Assert.Equal(17f, Play.Player.hp);
 		Assert.True(bullet == null);
 		Assert.Equal(170, BattleManager.instance.clip.size);
+		play.Do("wait 0.5");
+		Assert.Equal((170f, 200f), (BattleManager.instance.clip.panel.clipRange.z, BattleManager.instance.clip.panel.clipRange.w));
 	}
 
 	[Fact]
@@ -131,11 +133,13 @@ public class BattleTests
 	{
 		var play = Play.Battle(monsters: false);
 		Play.Player.hp = 10;
-		play.Do("click GamePanel/addBlood");
+		play.Do("wait 0.5", "click GamePanel/addBlood");
 		Assert.Equal("消耗300星钻恢复生命", Dialog());
 		play.Do("click ui/Dialog/EnsureBtn");
 		Assert.Equal(14f, Play.Player.hp);
 		Assert.Equal(1200, Play.GM.money);
+		play.Do("wait 0.5");
+		Assert.Equal(140f, BattleManager.instance.clip.panel.clipRange.z);
 	}
 
 	[Fact]
@@ -174,6 +178,8 @@ public class BattleTests
 	public void Death_offers_a_revive_that_only_a_paid_billing_gives()
 	{
 		var play = Play.Battle(monsters: false);
+		Play.GM.addTempItem(4);
+		play.Do("click GamePanel/useSkill");
 		Play.Player.Hurt(100);
 		play.Do("wait 1.5");
 		Assert.True(Play.Player.isDead);
@@ -186,6 +192,7 @@ public class BattleTests
 		PayUnity.PayNext();
 		play.Do("click ui/Dialog/EnsureBtn", "wait 0.1");
 		Assert.False(Play.Player.isDead);
+		Assert.False(Play.Player.outOfcontrol);
 		Assert.Equal(Play.Player.hpMax, Play.Player.hp);
 		Assert.True(Play.Player.isDef);
 		Assert.Null(Dialog());
@@ -253,12 +260,16 @@ public class BattleTests
 		var play = Play.Battle(monsters: false);
 		GameObject line = Monster(19, 0, 4f);
 		GameObject circle = Monster(3, 1, 3f);
+		GameObject right = Monster(4, 1, 2f);
 		play.Do("wait 1");
 		Assert.True(line.transform.position.x > MonsterManager.monsterSpawns[19].x);
 		Assert.NotNull(circle);
-		play.Do("wait 4");
+		play.Do("wait 1");
+		Assert.True(right != null);
+		play.Do("wait 3");
 		Assert.True(line == null);
 		Assert.True(circle == null);
+		Assert.True(right == null);
 	}
 
 	[Fact]
@@ -274,6 +285,32 @@ public class BattleTests
 		Assert.Equal(1000f, monster.hp);
 		play.Do("key RightArrow 0.5", "wait 0.1");
 		Assert.Equal(1000 - 20 * 1.1f, monster.hp, 3);
+	}
+
+	[Fact]
+	public void A_killed_boss_drops_its_gift_after_clearing_the_bullets()
+	{
+		var play = Play.Battle(monsters: false);
+		var go = (GameObject)Object.Instantiate(Resources.Load("Prefabs/Monsters/Boss1"), MonsterManager.monsterSpawns[17], Quaternion.identity);
+		var top = new Vector3(0, 3, 0);
+		go.GetComponent<Monster>().initMonster("Boss1", 1, 0, 17, 2f, top, top, -1, false, null, null, null, null, new[] { "1" }, new[] { 100f }, 100);
+		play.Do("wait 0.1");
+		go.GetComponent<Monster>().Hurt(10);
+		play.Do("wait 1");
+		Assert.True(go == null);
+		Assert.NotNull(GameObject.Find("STAR(Clone)"));
+	}
+
+	[Fact]
+	public void A_circle_tracking_shot_without_a_monster_homes_on_the_top()
+	{
+		var play = Play.Battle(monsters: false);
+		Transform gun = Play.Player.transform;
+		var b = (GameObject)Object.Instantiate(Resources.Load("Prefabs/Bullets/bullet_01"), gun.position, Quaternion.identity);
+		b.GetComponent<MonsterBullet>().initBullet(0, -10, MonsterBullet.CURVE_CIRTRACK, 0, new[] { 0f }, 1, gun, "playerbullet", 1, new[] { 0 }, Vector2.zero);
+		play.Do("wait 0.2");
+		Assert.True(b.transform.position.y > gun.position.y);
+		Assert.False(float.IsNaN(b.transform.position.x));
 	}
 
 	static GameObject Monster(int pos, int move, float speed)

@@ -71,8 +71,11 @@ public class MenuTests
 	{
 		var play = Play.Menu();
 		Play.GM.maxLevel = 3;
+		UIPanel hpBar = Play.Find<UIPanel>("ui/Sections/HpPanel");
+		hpBar.clipRange = new Vector4(0, 0, 200, 30);
 		play.Do("click ui/Sections/next", "wait 0.5");
 		Assert.Equal(2, Play.GM.currentLevel);
+		Assert.Equal(30f, hpBar.clipRange.w);
 		Assert.Equal("activegame", Play.Find<UISprite>("ui/Sections/Lock").spriteName);
 		Assert.False(Play.Active("ui/Sections/StartGame"));
 		Assert.NotNull(GameObject.Find("Boss2(Clone)"));
@@ -130,7 +133,10 @@ public class MenuTests
 	[Fact]
 	public void Upgrade_spends_money_and_stops_at_the_max_or_short_of_money()
 	{
-		var play = Play.Menu().Do("click ui/Sections/gotoLevelup", "wait 0.5", "click ui/Levelup/bodyLevelup", "wait 0.1");
+		var play = Play.Menu();
+		PlayerControl.stopFire = true;
+		play.Do("click ui/Sections/gotoLevelup", "wait 0.5", "click ui/Levelup/bodyLevelup", "wait 0.1");
+		Assert.Equal(-0.787f, GameObject.Find("player1(Clone)").transform.position.y, 3);
 		Assert.Equal(1400, Play.GM.money);
 		Assert.Equal(2, Play.GM.getCurrentPlayerSave().cStgLevel);
 		Assert.Equal("花费200", Play.Text("ui/Levelup/BodyCost"));

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -35,6 +36,19 @@ public class ProgressTests
 		Assert.Equal("2", gm.selectPlayerId);
 		Assert.Equal(5, gm.guidIndex);
 		Assert.Equal(0.5f, gm.music);
+	}
+
+	[Fact]
+	public void Tables_read_decimals_with_a_dot_on_a_device_with_a_decimal_comma()
+	{
+		var play = new Play("comic");
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try { play.Do("click Comic/CloseComic", "wait 1", "click ui/Sections/StartGame", "wait 0.5", "click ui/Shop/startGame", "wait 0.6"); }
+		finally { CultureInfo.CurrentCulture = culture; }
+		Assert.Equal(0.3f, Play.GM.cStrengRes["1"][1].rate);
+		Assert.Equal(0.5f, ((MonsterManager.MonsterNode)MonsterManager.instance.groupMonsters[1][0]).time);
+		Assert.Equal(0.5f, ((GuidManager.GuidNode)GuidManager.instance.guidList[0]).time);
 	}
 
 	[Fact]
