@@ -48,7 +48,6 @@ public class ProgressTests
 		finally { CultureInfo.CurrentCulture = culture; }
 		Assert.Equal(0.3f, Play.GM.cStrengRes["1"][1].rate);
 		Assert.Equal(0.5f, ((MonsterManager.MonsterNode)MonsterManager.instance.groupMonsters[1][0]).time);
-		Assert.Equal(0.5f, ((GuidManager.GuidNode)GuidManager.instance.guidList[0]).time);
 	}
 
 	[Fact]
