@@ -61,8 +61,8 @@ public class CoverManager : MonoBehaviour {
 				Application.LoadLevel("loading");
 			}
 		}
-		// Runs every frame, so the logo enabled in Start is hidden from the first Update on.
-		logo.SetActive(false);
+		// The logo enabled in Start shows through the intro and is hidden once it ends.
+		if (control) logo.SetActive(false);
 	}
 	public void setActive(){
 		logo.SetActive(false);

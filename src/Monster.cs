@@ -560,8 +560,8 @@ public class Monster : MonoBehaviour
     }
 
     /// <summary>
-    /// Circles radius 5 around the spawn point from 90 degrees, turning one way for left spawns and
-    /// the other way otherwise, and is destroyed after 360 degrees.
+    /// Circles radius 5 around the spawn point from 90 degrees, turning speed degrees a second one
+    /// way for left spawns and the other way otherwise, and is destroyed after 360 degrees.
     /// </summary>
     private void moveCircle()
     {
@@ -569,11 +569,11 @@ public class Monster : MonoBehaviour
         float radian = Mathf.PI * degrees / 180f;
         if (inArray(this.bornPos, MonsterManager.BORN_LEFT))
         {
-            this.degrees -= speed;
+            this.degrees -= speed * Time.deltaTime;
         }
         else
         {
-            this.degrees += speed;
+            this.degrees += speed * Time.deltaTime;
         }
         float r = 5;
         float dx = Mathf.Cos(radian) * r;

@@ -259,8 +259,8 @@ public class BattleTests
 	{
 		var play = Play.Battle(monsters: false);
 		GameObject line = Monster(19, 0, 4f);
-		GameObject circle = Monster(3, 1, 3f);
-		GameObject right = Monster(4, 1, 2f);
+		GameObject circle = Monster(3, 1, 180f);
+		GameObject right = Monster(4, 1, 120f);
 		play.Do("wait 1");
 		Assert.True(line.transform.position.x > MonsterManager.monsterSpawns[19].x);
 		Assert.NotNull(circle);
