@@ -76,8 +76,8 @@ public class BattleManager : FormInit
 	
 	private void ItemWarn(){
 		// The warning shows only when both the temp and the pack stocks are zero.
-		if(GameManager.getInstance().getTempItemCount(4) == 0&&
-			GameManager.getInstance().getPackItemCount(4) == 0){
+		if(GameManager.getInstance().getTempItemCount(GameManager.Item.TYPE_SKILL) == 0&&
+			GameManager.getInstance().getPackItemCount(GameManager.Item.TYPE_SKILL) == 0){
 			if(!skillSplash.activeSelf){
 				skillSplash.SetActive(true);
 			}
@@ -87,8 +87,8 @@ public class BattleManager : FormInit
 			}
 		}
 		
-		if(GameManager.getInstance().getTempItemCount(2) == 0&&
-			GameManager.getInstance().getPackItemCount(2) == 0){
+		if(GameManager.getInstance().getTempItemCount(GameManager.Item.TYPE_DEF) == 0&&
+			GameManager.getInstance().getPackItemCount(GameManager.Item.TYPE_DEF) == 0){
 			if(!defSplash.activeSelf){
 				defSplash.SetActive(true);
 			}
@@ -231,12 +231,12 @@ public class BattleManager : FormInit
 		if(!GameManager.getInstance().playerControl.isSkill
     		&& !GameManager.getInstance().playerControl.isDead){
 			// Temp items are spent before pack items; with neither, the buy dialog opens instead.
-			if(GameManager.getInstance().getTempItemCount(4)>0){
+			if(GameManager.getInstance().getTempItemCount(GameManager.Item.TYPE_SKILL)>0){
 				GameManager.getInstance().playerControl.userSkill ();
-				GameManager.getInstance().removeTempItem(4);
-			}else if(GameManager.getInstance().getPackItemCount(4)>0){
+				GameManager.getInstance().removeTempItem(GameManager.Item.TYPE_SKILL);
+			}else if(GameManager.getInstance().getPackItemCount(GameManager.Item.TYPE_SKILL)>0){
 				GameManager.getInstance().playerControl.userSkill ();
-				GameManager.getInstance().removePackItem(4);
+				GameManager.getInstance().removePackItem(GameManager.Item.TYPE_SKILL);
 			}else{
 				GameManager.getInstance().openBskill = true;
 			    GameManager.getInstance().playerControl.BuySkillDialog();

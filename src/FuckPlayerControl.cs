@@ -111,20 +111,20 @@ public class FuckPlayerControl : MonoBehaviour {
 
         switch (item.type)
         {
-            case 0:
+            case GameManager.Item.TYPE_SOCCER:
                 GameManager.getInstance().soccer += item.value;
                 break;
-            case 1:
-            case 3:
-            case 5:
+            case GameManager.Item.TYPE_LEVEL:
+            case GameManager.Item.TYPE_MAGIC:
+            case GameManager.Item.TYPE_SUPERBULLET:
 
                 GameObject gift = new GameObject();
                 gift.AddComponent("GiftUse");
                 GiftUse giftUse = gift.GetComponent<GiftUse>();
                 giftUse.init(item);
 			break;
-		case 2:
-		case 4:
+		case GameManager.Item.TYPE_DEF:
+		case GameManager.Item.TYPE_SKILL:
 			GameManager.getInstance().addTempItem(item.type);
 			break;
         }
@@ -706,9 +706,9 @@ public class FuckPlayerControl : MonoBehaviour {
             giftUse.init(GameManager.getInstance().getItemDef());
 			// Uses a temporary shield item first, falling back to the pack only if none was
 			// removed.
-			bool remove = GameManager.getInstance().removeTempItem(2);
+			bool remove = GameManager.getInstance().removeTempItem(GameManager.Item.TYPE_DEF);
 			if(!remove){
-				GameManager.getInstance().removePackItem(2);
+				GameManager.getInstance().removePackItem(GameManager.Item.TYPE_DEF);
 			}
             GameManager.getInstance().playerControl.genDef();
             GameManager.getInstance().timeStop = false;
@@ -770,15 +770,15 @@ public class FuckPlayerControl : MonoBehaviour {
     {
         if (!isDef)
         {
-            if (GameManager.getInstance().getItemCount(2) > 0)
+            if (GameManager.getInstance().getItemCount(GameManager.Item.TYPE_DEF) > 0)
             {
                 GameObject gift = new GameObject();
                 gift.AddComponent("GiftUse");
                 GiftUse giftUse = gift.GetComponent<GiftUse>();
                 giftUse.init(GameManager.getInstance().getItemDef());
-			bool remove = GameManager.getInstance().removeTempItem(2);
+			bool remove = GameManager.getInstance().removeTempItem(GameManager.Item.TYPE_DEF);
 			if(!remove){
-				GameManager.getInstance().removePackItem(2);
+				GameManager.getInstance().removePackItem(GameManager.Item.TYPE_DEF);
 				}
                 GameManager.getInstance().playerControl.genDef();
             }

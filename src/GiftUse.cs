@@ -37,16 +37,16 @@ public class GiftUse : MonoBehaviour {
         switch (item.type)
         {
 
-            case 1:
+            case GameManager.Item.TYPE_LEVEL:
                 levelUpItem();
                 break;
-            case 3:
+            case GameManager.Item.TYPE_MAGIC:
                 magicItem();
                 break;
-            case 2:
+            case GameManager.Item.TYPE_DEF:
                 defItem();
                 break;
-            case 5:
+            case GameManager.Item.TYPE_SUPERBULLET:
                 superBulletItem();
                 break;
         }
@@ -129,16 +129,16 @@ public class GiftUse : MonoBehaviour {
         removeGiftUse(this.item);
         switch(item.type){
             
-            case 1:
+            case GameManager.Item.TYPE_LEVEL:
                 removeLevelItem();
                 break;
-            case 3:
+            case GameManager.Item.TYPE_MAGIC:
                 removeMagicItem();
                 break;
-            case 2:
+            case GameManager.Item.TYPE_DEF:
                 removeDefItem();
                 break;
-            case 5:
+            case GameManager.Item.TYPE_SUPERBULLET:
                 removeSuperBullet();
                 break;
         }

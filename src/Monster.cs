@@ -736,7 +736,7 @@ public class Monster : MonoBehaviour
                         continue;
                     }
                     GameObject pb = (GameObject)Instantiate(Resources.Load("Prefabs/Icon/" + item.prefab), this.child.transform.position, Quaternion.identity);
-                    if (item.type == 0)
+                    if (item.type == GameManager.Item.TYPE_SOCCER)
                     {
                         foreach (Transform t in pb.transform)
                         {

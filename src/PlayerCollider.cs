@@ -50,7 +50,7 @@ public class PlayerCollider : MonoBehaviour {
 		tempPlayer.addItem(gift.item);
 		
 		//增加制杖动画并且判断类型进行相应加成
-		if(gift.item.type==1){
+		if(gift.item.type==GameManager.Item.TYPE_LEVEL){
 			Instantiate(Resources.Load(PathConst.PATH_EFFECT+"SJ"), gift.transform.position, Quaternion.identity);
 		}
 	}

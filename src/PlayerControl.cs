@@ -170,13 +170,13 @@ public class PlayerControl : MonoBehaviour
 		// GenRise does) also heals fully.
 		this.hp = (float)GameManager.getInstance().getCurrentCStrengthen(this.baseCLevel).hp;
 		this.hpMax = (float)GameManager.getInstance().getCurrentCStrengthen(this.baseCLevel).hp;
-		// FLY_TYPE 1 places the ship at its battle height directly; 0 places it below the screen
+		// FLY_STB places the ship at its battle height directly; FLY_IN places it below the screen
 		// so flyIn can bring it up.
-		if (this.FLY_TYPE == 1)
+		if (this.FLY_TYPE == FLY_STB)
 		{
 			base.transform.position = new Vector3(0f, -3.5f, 0f);
 		}
-		else if (this.FLY_TYPE == 0)
+		else if (this.FLY_TYPE == FLY_IN)
 		{
 			base.transform.position = new Vector3(0f, -8f, 0f);
 		}
@@ -191,12 +191,12 @@ public class PlayerControl : MonoBehaviour
 	{
 		switch (item.type)
 		{
-		case 0:
+		case GameManager.Item.TYPE_SOCCER:
 			GameManager.getInstance().soccer += item.value;
 			break;
-		case 1:
-		case 3:
-		case 5:
+		case GameManager.Item.TYPE_LEVEL:
+		case GameManager.Item.TYPE_MAGIC:
+		case GameManager.Item.TYPE_SUPERBULLET:
 		{
 			GameObject gameObject = new GameObject();
 			gameObject.AddComponent<GiftUse>();
@@ -204,8 +204,8 @@ public class PlayerControl : MonoBehaviour
 			component.init(item);
 			break;
 		}
-		case 2:
-		case 4:
+		case GameManager.Item.TYPE_DEF:
+		case GameManager.Item.TYPE_SKILL:
 			GameManager.getInstance().addTempItem(item.type);
 			break;
 		}
@@ -227,15 +227,15 @@ public class PlayerControl : MonoBehaviour
 				this.fire();
 			}
 		}
-		else if (this.FLY_TYPE == 0)
+		else if (this.FLY_TYPE == FLY_IN)
 		{
 			this.flyIn();
 		}
-		else if (this.FLY_TYPE == 2)
+		else if (this.FLY_TYPE == FLY_OUT)
 		{
 			this.flyOut();
 		}
-		else if (this.FLY_TYPE == 1)
+		else if (this.FLY_TYPE == FLY_STB)
 		{
 			if (!this.isDead)
 			{
@@ -276,7 +276,7 @@ public class PlayerControl : MonoBehaviour
 		}
 		if (this.index >= this.speeds.Length)
 		{
-			this.FLY_TYPE = 1;
+			this.FLY_TYPE = FLY_STB;
 			// The stored "gift" value is used once on arrival and then cleared, so it cannot be
 			// granted twice.
 			switch (PlayerPrefs.GetInt("gift", 0))
@@ -311,7 +311,7 @@ public class PlayerControl : MonoBehaviour
 		{
 			// The pass effect is removed only once the ship is above y = 10.
 			BattleManager.echoRecord = true;
-			this.FLY_TYPE = 3;
+			this.FLY_TYPE = FLY_NONE;
 			UnityEngine.Object.Destroy(this.battleSuccessed);
 		}
 		if (this.defObject != null)
@@ -371,7 +371,7 @@ public class PlayerControl : MonoBehaviour
 		}
 		// Trail copies spawn only once accumulated movement time reaches 0.1 s; touch and key
 		// input both add to shadowTime.
-		if (this.shadowTime >= 0.1f)
+		if (this.shadowTime >= SHADOW_CREATE)
 		{
 			UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Character/shadow" + GameManager.getInstance().selectPlayerId), base.transform.position, base.transform.rotation);
 			this.shadowTime = 0f;
@@ -493,7 +493,7 @@ public class PlayerControl : MonoBehaviour
 		if (this.playRecord > 3f && !this.outOfcontrol)
 		{
 			this.battleSuccessed = (UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Effect/PASS_1"), new Vector3(0f, 0f, 0f), Quaternion.identity) as GameObject);
-			this.FLY_TYPE = 2;
+			this.FLY_TYPE = FLY_OUT;
 			this.playRecord = -1f;
 		}
 		else if (this.playRecord > 1f)
@@ -657,25 +657,25 @@ public class PlayerControl : MonoBehaviour
 		if (Input.GetKey(KeyCode.UpArrow))
 		{
 			// Each held arrow adds 0.1, so holding any arrow key spawns a trail copy every frame.
-			this.shadowTime += 0.1f;
+			this.shadowTime += SHADOW_CREATE;
 			d += (float)this.speed * Time.deltaTime;
 		}
 		if (Input.GetKey(KeyCode.DownArrow))
 		{
-			this.shadowTime += 0.1f;
+			this.shadowTime += SHADOW_CREATE;
 			d -= (float)this.speed * Time.deltaTime;
 		}
 		if (Input.GetKey(KeyCode.LeftArrow))
 		{
-			this.shadowTime += 0.1f;
+			this.shadowTime += SHADOW_CREATE;
 			d2 -= (float)this.speed * Time.deltaTime;
 		}
 		if (Input.GetKey(KeyCode.RightArrow))
 		{
-			this.shadowTime += 0.1f;
+			this.shadowTime += SHADOW_CREATE;
 			d2 += (float)this.speed * Time.deltaTime;
 		}
-		if (this.shadowTime >= 0.1f)
+		if (this.shadowTime >= SHADOW_CREATE)
 		{
 			UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Character/shadow" + GameManager.getInstance().selectPlayerId), base.transform.position, base.transform.rotation);
 			this.shadowTime = 0f;
@@ -869,10 +869,10 @@ public class PlayerControl : MonoBehaviour
 			GiftUse component = gameObject.GetComponent<GiftUse>();
 			component.init(GameManager.getInstance().getItemDef());
 			// Uses a battle-only shield item first, falling back to the pack item.
-			bool flag = GameManager.getInstance().removeTempItem(2);
+			bool flag = GameManager.getInstance().removeTempItem(GameManager.Item.TYPE_DEF);
 			if (!flag)
 			{
-				GameManager.getInstance().removePackItem(2);
+				GameManager.getInstance().removePackItem(GameManager.Item.TYPE_DEF);
 			}
 			GameManager.getInstance().playerControl.genDef();
 			GameManager.getInstance().timeStop = false;
@@ -939,16 +939,16 @@ public class PlayerControl : MonoBehaviour
 		{
 			return;
 		}
-		if (GameManager.getInstance().getItemCount(2) > 0)
+		if (GameManager.getInstance().getItemCount(GameManager.Item.TYPE_DEF) > 0)
 		{
 			GameObject gameObject = new GameObject();
 			gameObject.AddComponent<GiftUse>();
 			GiftUse component = gameObject.GetComponent<GiftUse>();
 			component.init(GameManager.getInstance().getItemDef());
-			bool flag = GameManager.getInstance().removeTempItem(2);
+			bool flag = GameManager.getInstance().removeTempItem(GameManager.Item.TYPE_DEF);
 			if (!flag)
 			{
-				GameManager.getInstance().removePackItem(2);
+				GameManager.getInstance().removePackItem(GameManager.Item.TYPE_DEF);
 			}
 			GameManager.getInstance().playerControl.genDef();
 		}

@@ -110,10 +110,10 @@ public class PrizeScript : MonoBehaviour
             switch (random)
             {
                  case 1:
-                    GameManager.getInstance().addPackItem(4);
+                    GameManager.getInstance().addPackItem(GameManager.Item.TYPE_SKILL);
                     break;
                  case 2:
-                    GameManager.getInstance().addPackItem(2);
+                    GameManager.getInstance().addPackItem(GameManager.Item.TYPE_DEF);
                     break;
                  case 3:
                     PlayerPrefs.SetInt("gift",3);   

@@ -41,7 +41,7 @@ public class WingMan : MonoBehaviour
         {
             firePreview();
         }
-        else if (GameManager.getInstance().playerControl != null && !GameManager.getInstance().playerControl.outOfcontrol && GameManager.getInstance().playerControl.FLY_TYPE == 1 && !GameManager.getInstance().playerControl.isSuperBullet && !GameManager.getInstance().playerControl.isSkill && !PlayerControl.stopFire)
+        else if (GameManager.getInstance().playerControl != null && !GameManager.getInstance().playerControl.outOfcontrol && GameManager.getInstance().playerControl.FLY_TYPE == PlayerControl.FLY_STB && !GameManager.getInstance().playerControl.isSuperBullet && !GameManager.getInstance().playerControl.isSkill && !PlayerControl.stopFire)
         {
             fire();
         }
