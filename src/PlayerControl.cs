@@ -168,8 +168,8 @@ public class PlayerControl : MonoBehaviour
 		this.baseWLevel = GameManager.getInstance().getCurrentPlayerSave().wStgLevel;
 		// hp is reset to the full value for the saved strengthen level, so calling init again (as
 		// GenRise does) also heals fully.
-		this.hp = (float)GameManager.getInstance().getCurrentCStrengthen(this.baseCLevel).hp;
-		this.hpMax = (float)GameManager.getInstance().getCurrentCStrengthen(this.baseCLevel).hp;
+		this.hp = GameManager.getInstance().getCurrentCStrengthen(this.baseCLevel).hp;
+		this.hpMax = GameManager.getInstance().getCurrentCStrengthen(this.baseCLevel).hp;
 		// FLY_STB places the ship at its battle height directly; FLY_IN places it below the screen
 		// so flyIn can bring it up.
 		if (this.FLY_TYPE == FLY_STB)
@@ -197,13 +197,8 @@ public class PlayerControl : MonoBehaviour
 		case GameManager.Item.TYPE_LEVEL:
 		case GameManager.Item.TYPE_MAGIC:
 		case GameManager.Item.TYPE_SUPERBULLET:
-		{
-			GameObject gameObject = new GameObject();
-			gameObject.AddComponent<GiftUse>();
-			GiftUse component = gameObject.GetComponent<GiftUse>();
-			component.init(item);
+			new GameObject().AddComponent<GiftUse>().init(item);
 			break;
-		}
 		case GameManager.Item.TYPE_DEF:
 		case GameManager.Item.TYPE_SKILL:
 			GameManager.getInstance().addTempItem(item.type);
@@ -325,14 +320,14 @@ public class PlayerControl : MonoBehaviour
 	/// </summary>
 	public int getCStgLevel()
 	{
-		int num = this.baseCLevel + this.clevel;
-		return (num <= GameManager.getInstance().getCsMaxLevel()) ? num : GameManager.getInstance().getCsMaxLevel();
+		int level = this.baseCLevel + this.clevel;
+		return (level <= GameManager.getInstance().getCsMaxLevel()) ? level : GameManager.getInstance().getCsMaxLevel();
 	}
 
 	public int getWStgLevel()
 	{
-		int num = this.baseWLevel + this.wlevel;
-		return (num <= GameManager.getInstance().getWsMaxLevel()) ? num : GameManager.getInstance().getWsMaxLevel();
+		int level = this.baseWLevel + this.wlevel;
+		return (level <= GameManager.getInstance().getWsMaxLevel()) ? level : GameManager.getInstance().getWsMaxLevel();
 	}
 
 	public float getCRate()
@@ -421,12 +416,7 @@ public class PlayerControl : MonoBehaviour
 		Dialog.EnsureDelegate ensureCallback = new Dialog.EnsureDelegate(this.Rise);
 		Dialog.CancelDelegate cancelCallback = new Dialog.CancelDelegate(this.Back);
 		// getRiseMoney is in cents, so 650 shows as 6.5 in the prompt.
-		MenuManager.showEnsureDialog(true, string.Concat(new object[]
-		{
-			"花费",
-			(float)RechargeManager.getRiseMoney() / 100f,
-			"元立即复活"
-		}), ensureCallback, cancelCallback, "fh");
+		MenuManager.showEnsureDialog(true, "花费" + RechargeManager.getRiseMoney() / 100f + "元立即复活", ensureCallback, cancelCallback, "fh");
 	}
 
 	public void BuySkillDialog()
@@ -475,12 +465,7 @@ public class PlayerControl : MonoBehaviour
 			Time.timeScale = 0f;
 			Dialog.EnsureDelegate ensureCallback = new Dialog.EnsureDelegate(this.Rise);
 			Dialog.CancelDelegate cancelCallback = new Dialog.CancelDelegate(this.Back);
-			MenuManager.showEnsureDialog(true, string.Concat(new object[]
-			{
-				"花费",
-				(float)RechargeManager.getRiseMoney() / 100f,
-				"元复活"
-			}), ensureCallback, cancelCallback, "fh");
+			MenuManager.showEnsureDialog(true, "花费" + RechargeManager.getRiseMoney() / 100f + "元复活", ensureCallback, cancelCallback, "fh");
 		}
 	}
 
@@ -537,7 +522,7 @@ public class PlayerControl : MonoBehaviour
 	{
 		if (this.isSuperBullet)
 		{
-			if (this.count < (float)this.getSuperBullets().bulletTimes)
+			if (this.count < this.getSuperBullets().bulletTimes)
 			{
 				this.delay += Time.deltaTime;
 				// The sound is triggered every frame of a super burst, not once per shot.
@@ -548,8 +533,8 @@ public class PlayerControl : MonoBehaviour
 					GameManager.BulletNode bulletNode = GameManager.getInstance().bulletRes[bulletId];
 					for (int i = 0; i < bulletNode.bullets.Length; i++)
 					{
-						Quaternion quaternion = Quaternion.AngleAxis(bulletNode.rotations[i], new Vector3(0f, 0f, 1f));
-						this.superBullet = (UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Bullets/" + bulletNode.bullets[i]), base.transform.position, quaternion) as GameObject);
+						Quaternion rotation = Quaternion.AngleAxis(bulletNode.rotations[i], new Vector3(0f, 0f, 1f));
+						this.superBullet = (UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Bullets/" + bulletNode.bullets[i]), base.transform.position, rotation) as GameObject);
 						MonsterBullet component = this.superBullet.GetComponent<MonsterBullet>();
 						component.isSuperBullet = true;
 						component.isPreview = this.isPreview;
@@ -569,22 +554,22 @@ public class PlayerControl : MonoBehaviour
 				}
 			}
 		}
-		else if (this.count < (float)this.getCstg().bulletTimes)
+		else if (this.count < this.getCstg().bulletTimes)
 		{
 			this.delay += Time.deltaTime;
 			if (this.delay >= this.getCstg().bulletDelay)
 			{
 				// Bullets fired here are listed in bulletList; super bullets are not.
-				string bulletId2 = GameManager.getInstance().getCStrengthen(this.id, this.getCStgLevel()).bulletId;
-				GameManager.BulletNode bulletNode2 = GameManager.getInstance().bulletRes[bulletId2];
-				for (int j = 0; j < bulletNode2.bullets.Length; j++)
+				string bulletId = GameManager.getInstance().getCStrengthen(this.id, this.getCStgLevel()).bulletId;
+				GameManager.BulletNode bulletNode = GameManager.getInstance().bulletRes[bulletId];
+				for (int j = 0; j < bulletNode.bullets.Length; j++)
 				{
-					Quaternion quaternion2 = Quaternion.AngleAxis(bulletNode2.rotations[j], new Vector3(0f, 0f, 1f));
-					GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Bullets/" + bulletNode2.bullets[j]), base.transform.position, quaternion2) as GameObject;
-					MonsterBullet component2 = gameObject.GetComponent<MonsterBullet>();
-					GameManager.getInstance().bulletList.Add(gameObject);
-					component2.isPreview = this.isPreview;
-					component2.initBullet(j, bulletNode2.speeds[j], bulletNode2.curves[j], bulletNode2.angles[j], bulletNode2.range, bulletNode2.damage[j], base.transform, "playerbullet", bulletNode2.bullets.Length, bulletNode2.off, Vector2.zero);
+					Quaternion rotation = Quaternion.AngleAxis(bulletNode.rotations[j], new Vector3(0f, 0f, 1f));
+					GameObject bullet = UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Bullets/" + bulletNode.bullets[j]), base.transform.position, rotation) as GameObject;
+					MonsterBullet component = bullet.GetComponent<MonsterBullet>();
+					GameManager.getInstance().bulletList.Add(bullet);
+					component.isPreview = this.isPreview;
+					component.initBullet(j, bulletNode.speeds[j], bulletNode.curves[j], bulletNode.angles[j], bulletNode.range, bulletNode.damage[j], base.transform, "playerbullet", bulletNode.bullets.Length, bulletNode.off, Vector2.zero);
 				}
 				this.count += 1f;
 				this.delay = 0f;
@@ -643,8 +628,8 @@ public class PlayerControl : MonoBehaviour
 			// the world distance moved, independent of camera position.
 			this.offPos = Camera.main.ScreenToWorldPoint(new Vector3(this.deltaPos.x, this.deltaPos.y, 0f));
 			this.offPos.z = 0f;
-			Vector3 vector = Camera.main.ScreenToWorldPoint(new Vector3(0f, 0f, 0f));
-			this.offPos -= new Vector3(vector.x, vector.y, 0f);
+			Vector3 origin = Camera.main.ScreenToWorldPoint(new Vector3(0f, 0f, 0f));
+			this.offPos -= new Vector3(origin.x, origin.y, 0f);
 			base.transform.position = new Vector3(base.transform.position.x + this.offPos.x, base.transform.position.y + this.offPos.y, base.transform.position.z + this.offPos.z);
 			this.toInside();
 		}
@@ -652,35 +637,36 @@ public class PlayerControl : MonoBehaviour
 
 	private void keyControl()
 	{
-		float d = 0f;
-		float d2 = 0f;
+		float dy = 0f;
+		float dx = 0f;
 		if (Input.GetKey(KeyCode.UpArrow))
 		{
-			// Each held arrow adds 0.1, so holding any arrow key spawns a trail copy every frame.
+			// Each held arrow adds SHADOW_CREATE, so holding any arrow key spawns a trail copy every
+			// frame.
 			this.shadowTime += SHADOW_CREATE;
-			d += (float)this.speed * Time.deltaTime;
+			dy += this.speed * Time.deltaTime;
 		}
 		if (Input.GetKey(KeyCode.DownArrow))
 		{
 			this.shadowTime += SHADOW_CREATE;
-			d -= (float)this.speed * Time.deltaTime;
+			dy -= this.speed * Time.deltaTime;
 		}
 		if (Input.GetKey(KeyCode.LeftArrow))
 		{
 			this.shadowTime += SHADOW_CREATE;
-			d2 -= (float)this.speed * Time.deltaTime;
+			dx -= this.speed * Time.deltaTime;
 		}
 		if (Input.GetKey(KeyCode.RightArrow))
 		{
 			this.shadowTime += SHADOW_CREATE;
-			d2 += (float)this.speed * Time.deltaTime;
+			dx += this.speed * Time.deltaTime;
 		}
 		if (this.shadowTime >= SHADOW_CREATE)
 		{
 			UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Character/shadow" + GameManager.getInstance().selectPlayerId), base.transform.position, base.transform.rotation);
 			this.shadowTime = 0f;
 		}
-		base.transform.Translate(new Vector3(d2, d, 0f));
+		base.transform.Translate(new Vector3(dx, dy, 0f));
 		this.toInside();
 	}
 
@@ -737,7 +723,7 @@ public class PlayerControl : MonoBehaviour
 			this.hp = this.hpMax;
 		}
 		BattleManager.instance.clip.isBlood = true;
-		BattleManager.instance.clip.size = (int)((float)BattleManager.instance.clip.MAX_SIZE * this.hp / GameManager.getInstance().playerControl.hpMax);
+		BattleManager.instance.clip.size = (int)(BattleManager.instance.clip.MAX_SIZE * this.hp / GameManager.getInstance().playerControl.hpMax);
 	}
 
 	/// <summary>
@@ -749,8 +735,7 @@ public class PlayerControl : MonoBehaviour
 		{
 			if (this.skillAnim != null)
 			{
-				Vector3 position = base.transform.position;
-				this.skillAnim.transform.position = position;
+				this.skillAnim.transform.position = base.transform.position;
 			}
 		}
 	}
@@ -758,8 +743,7 @@ public class PlayerControl : MonoBehaviour
 	public void userSkill()
 	{
 		BackGround.isShake = true;
-		Vector3 position = base.transform.position;
-		this.skillAnim = (UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Character/" + GameManager.getInstance().getSelectCharacter().skillId), position, Quaternion.identity) as GameObject);
+		this.skillAnim = (UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Character/" + GameManager.getInstance().getSelectCharacter().skillId), base.transform.position, Quaternion.identity) as GameObject);
 		GameMangerInit.musicManager.playSkill();
 		// Ship "2" keeps movement control while its skill runs; others lose it.
 		if (!this.id.Equals("2"))
@@ -864,13 +848,9 @@ public class PlayerControl : MonoBehaviour
 		else
 		{
 			GameManager.getInstance().money -= RechargeManager.defMoney;
-			GameObject gameObject = new GameObject();
-			gameObject.AddComponent<GiftUse>();
-			GiftUse component = gameObject.GetComponent<GiftUse>();
-			component.init(GameManager.getInstance().getItemDef());
+			new GameObject().AddComponent<GiftUse>().init(GameManager.getInstance().getItemDef());
 			// Uses a battle-only shield item first, falling back to the pack item.
-			bool flag = GameManager.getInstance().removeTempItem(GameManager.Item.TYPE_DEF);
-			if (!flag)
+			if (!GameManager.getInstance().removeTempItem(GameManager.Item.TYPE_DEF))
 			{
 				GameManager.getInstance().removePackItem(GameManager.Item.TYPE_DEF);
 			}
@@ -900,10 +880,7 @@ public class PlayerControl : MonoBehaviour
 		Dialog.closeDialog = true;
 		this.isDead = false;
 		this.init();
-		GameObject gameObject = new GameObject();
-		gameObject.AddComponent<GiftUse>();
-		GiftUse component = gameObject.GetComponent<GiftUse>();
-		component.init(GameManager.getInstance().getItemDef());
+		new GameObject().AddComponent<GiftUse>().init(GameManager.getInstance().getItemDef());
 		GameManager.getInstance().playerControl.genDef();
 		Time.timeScale = 1f;
 	}
@@ -941,12 +918,8 @@ public class PlayerControl : MonoBehaviour
 		}
 		if (GameManager.getInstance().getItemCount(GameManager.Item.TYPE_DEF) > 0)
 		{
-			GameObject gameObject = new GameObject();
-			gameObject.AddComponent<GiftUse>();
-			GiftUse component = gameObject.GetComponent<GiftUse>();
-			component.init(GameManager.getInstance().getItemDef());
-			bool flag = GameManager.getInstance().removeTempItem(GameManager.Item.TYPE_DEF);
-			if (!flag)
+			new GameObject().AddComponent<GiftUse>().init(GameManager.getInstance().getItemDef());
+			if (!GameManager.getInstance().removeTempItem(GameManager.Item.TYPE_DEF))
 			{
 				GameManager.getInstance().removePackItem(GameManager.Item.TYPE_DEF);
 			}
