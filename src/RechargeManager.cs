@@ -45,39 +45,39 @@ public class RechargeManager : FormInit
 	private void Start()
 	{
 		RechargeManager.pre_static = this.pre;
-		foreach (Transform transform in this.rechargePanel.transform)
+		foreach (Transform box in this.rechargePanel.transform)
 		{
-			if (transform.gameObject.name.Contains("rechargeBox"))
+			if (box.gameObject.name.Contains("rechargeBox"))
 			{
 				// Box names end in a single digit, 1-based; boxes with a number beyond the listed
 				// packages are hidden, and the loop stops at the first such box.
-				int num = int.Parse(transform.gameObject.name.Substring(transform.gameObject.name.Length - 1, 1));
-				if (num > RechargeManager.payList.Count - 2)
+				int boxNumber = int.Parse(box.gameObject.name.Substring(box.gameObject.name.Length - 1, 1));
+				if (boxNumber > RechargeManager.payList.Count - 2)
 				{
-					transform.gameObject.SetActive(false);
+					box.gameObject.SetActive(false);
 					break;
 				}
-				transform.gameObject.SetActive(true);
-				foreach (Transform transform2 in transform)
+				box.gameObject.SetActive(true);
+				foreach (Transform child in box)
 				{
-					if (transform2.name.Contains("GameMoneyLabel"))
+					if (child.name.Contains("GameMoneyLabel"))
 					{
-						transform2.GetComponent<UILabel>().text = RechargeManager.getInfo(num - 1).name;
+						child.GetComponent<UILabel>().text = RechargeManager.getInfo(boxNumber - 1).name;
 					}
-					else if (transform2.name.Contains("RMBLabel"))
+					else if (child.name.Contains("RMBLabel"))
 					{
-						transform2.GetComponent<UILabel>().text = RechargeManager.getInfo(num - 1).rmb / 100f + "元";
+						child.GetComponent<UILabel>().text = RechargeManager.getInfo(boxNumber - 1).rmb / 100f + "元";
 					}
-					else if (transform2.name.Contains("Button"))
+					else if (child.name.Contains("Button"))
 					{
 						// The button is renamed to "Button" plus the package index so recharge can
 						// read it back from the name.
-						transform2.gameObject.name = "Button" + (num - 1);
-						UIEventListener.Get(transform2.gameObject).onClick = new UIEventListener.VoidDelegate(this.recharge);
+						child.gameObject.name = "Button" + (boxNumber - 1);
+						UIEventListener.Get(child.gameObject).onClick = new UIEventListener.VoidDelegate(this.recharge);
 					}
-					else if (transform2.name.Equals("Label"))
+					else if (child.name.Equals("Label"))
 					{
-						transform2.GetComponent<UILabel>().text = RechargeManager.getInfo(num - 1).desc;
+						child.GetComponent<UILabel>().text = RechargeManager.getInfo(boxNumber - 1).desc;
 					}
 				}
 			}
@@ -166,14 +166,7 @@ public class RechargeManager : FormInit
 		RechargeManager.PayInfos fuckPayInfo = RechargeManager.getFuckPayInfo();
 		if (fuckPayInfo != null)
 		{
-			return string.Concat(new object[]
-			{
-				"花费",
-				fuckPayInfo.rmb / 100f,
-				"元直接获得",
-				fuckPayInfo.money,
-				"星钻"
-			});
+			return "花费" + fuckPayInfo.rmb / 100f + "元直接获得" + fuckPayInfo.money + "星钻";
 		}
 		return null;
 	}
@@ -188,13 +181,13 @@ public class RechargeManager : FormInit
 				return payInfos;
 			}
 		}
-		foreach (RechargeManager.PayInfos payInfos2 in RechargeManager.payList)
+		foreach (RechargeManager.PayInfos payInfos in RechargeManager.payList)
 		{
 			// Otherwise takes the first entry whose func is neither 101 nor 102. func must parse
 			// as an integer.
-			if (int.Parse(payInfos2.func) != 101 && int.Parse(payInfos2.func) != 102)
+			if (int.Parse(payInfos.func) != 101 && int.Parse(payInfos.func) != 102)
 			{
-				return payInfos2;
+				return payInfos;
 			}
 		}
 		return null;
@@ -219,10 +212,7 @@ public class RechargeManager : FormInit
 		}
 		RechargeManager.PayInfos payInfoByIndex = RechargeManager.getPayInfoByIndex(index + string.Empty);
 		AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.ast.plane.PayUnity");
-		androidJavaClass.CallStatic("doBilling", new object[]
-		{
-			payInfoByIndex.code
-		});
+		androidJavaClass.CallStatic("doBilling", payInfoByIndex.code);
 	}
 
 	public void recharge1()
