@@ -41,8 +41,8 @@ public class BattleManager : FormInit
 	// Update is called once per frame
 	void Update ()
 	{
-		skillLabel.text = GameManager.getInstance ().getPackItemCount (4) + "+" + GameManager.getInstance ().getTempItemCount (4);
-		defLabel.text = GameManager.getInstance ().getPackItemCount (2) + "+" + GameManager.getInstance ().getTempItemCount (2);
+		skillLabel.text = GameManager.getInstance ().getPackItemCount (GameManager.Item.TYPE_SKILL) + "+" + GameManager.getInstance ().getTempItemCount (GameManager.Item.TYPE_SKILL);
+		defLabel.text = GameManager.getInstance ().getPackItemCount (GameManager.Item.TYPE_DEF) + "+" + GameManager.getInstance ().getTempItemCount (GameManager.Item.TYPE_DEF);
 		
 		// Caches the last shown values so labels and bars change only when the value changes.
 		if (soccer != GameManager.getInstance().soccer) {

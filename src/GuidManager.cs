@@ -111,7 +111,7 @@ public class GuidManager : MonoBehaviour
             return;
         }
         //当前节点游戏的关卡数 等于 单例类中保存的数属于第1关等
-        if (node.id.Equals(GameManager.getInstance().currentLevel + string.Empty.Trim())
+        if (node.id.Equals(GameManager.getInstance().currentLevel + string.Empty)
             && node.parent.Equals(MenuManager.openMenu))
         {
             // currentLevel and currentMenu remember the node already opened, so a node opens once

@@ -98,11 +98,11 @@ public class MenuManager : MonoBehaviour
                     {
                         // init runs FormInit on the matching objects under the MenuScripts tag,
                         // which must exist whenever init is true.
-                        foreach (Transform ggg in ms.transform)
+                        foreach (Transform form in ms.transform)
                         {
-                            if (ggg.gameObject.name.Contains(id))
+                            if (form.gameObject.name.Contains(id))
                             {
-                                FormInit fi = ggg.gameObject.GetComponent<FormInit>();
+                                FormInit fi = form.gameObject.GetComponent<FormInit>();
                                 fi.init();
                             }
                         }

@@ -17,10 +17,10 @@ public class UI : MonoBehaviour
 	
 	void OnGUI ()
 	{
-		GUI.Label (new Rect (35, Screen.height / 2 + 150, 200, 50), GameManager.getInstance ().getTempItemCount (4) + "");
+		GUI.Label (new Rect (35, Screen.height / 2 + 150, 200, 50), GameManager.getInstance ().getTempItemCount (GameManager.Item.TYPE_SKILL) + "");
 		if (GUI.Button (new Rect (20, (Screen.height / 2), 80, 80), img)) {
 			GameManager.getInstance ().playerControl.userSkill ();
-			GameManager.getInstance ().removeTempItem (4);
+			GameManager.getInstance ().removeTempItem (GameManager.Item.TYPE_SKILL);
 		}
 	}
 }
