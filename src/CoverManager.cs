@@ -19,8 +19,8 @@ public class CoverManager : MonoBehaviour {
         javaClass.CallStatic("init");
 		// When music is disabled the stored value is still written as 1 while the live volume is
 		// 0.
-		bool flag= javaClass.CallStatic<bool>("isMusicEnabled");
-		if(flag){
+		bool musicEnabled= javaClass.CallStatic<bool>("isMusicEnabled");
+		if(musicEnabled){
 			float  volume=GameDataManager.loadMusic();
 			// A saved volume of 0 is reset to 1 so the first enabled run is not silent.
 			if(volume==0){

@@ -68,19 +68,19 @@ public class WingMan : MonoBehaviour
                     }
                     Quaternion q = Quaternion.AngleAxis(bulletRes.rotations[i], new Vector3(0, 0, 1));
                     GameObject go =Instantiate(Resources.Load("Prefabs/Bullets/" + bulletRes.bullets[i]), transform.position, q) as GameObject;
-                    MonsterBullet notRegular = go.GetComponent<MonsterBullet>();
+                    MonsterBullet bullet = go.GetComponent<MonsterBullet>();
                     GameManager.getInstance().bulletList.Add(go);
                     // Wingman2 passes the bullet index reversed, mirroring the pattern order for
                     // the other side.
                     if (name.Equals("Wingman2"))
                     {
-                        notRegular.isPreview = isPreview;
-                        notRegular.initBullet(bulletRes.bullets.Length - i - 1, bulletRes.speeds[i], bulletRes.curves[i], bulletRes.angles[i],bulletRes.range, bulletRes.damage[i], transform, "winmanbullet", bulletRes.bullets.Length,bulletRes.off, Vector2.zero);
+                        bullet.isPreview = isPreview;
+                        bullet.initBullet(bulletRes.bullets.Length - i - 1, bulletRes.speeds[i], bulletRes.curves[i], bulletRes.angles[i],bulletRes.range, bulletRes.damage[i], transform, "winmanbullet", bulletRes.bullets.Length,bulletRes.off, Vector2.zero);
                     }
                     else
                     {
-                        notRegular.isPreview = isPreview;
-                        notRegular.initBullet(i, bulletRes.speeds[i],bulletRes.curves[i],bulletRes.angles[i],bulletRes.range, bulletRes.damage[i], transform, "winmanbullet", bulletRes.bullets.Length,bulletRes.off, Vector2.zero);
+                        bullet.isPreview = isPreview;
+                        bullet.initBullet(i, bulletRes.speeds[i],bulletRes.curves[i],bulletRes.angles[i],bulletRes.range, bulletRes.damage[i], transform, "winmanbullet", bulletRes.bullets.Length,bulletRes.off, Vector2.zero);
                     }
                 }
                 count++;
@@ -118,21 +118,21 @@ public class WingMan : MonoBehaviour
                     {
                         angle = -bulletRes.rotations[i];
                     }
-                    float a;Vector3 vector;
+                    float ownAngle;Vector3 axis;
                     // Adds the wingman's own rotation angle so the pattern turns with it;
                     // ToAngleAxis gives the angle about the axis it returns.
-                    transform.rotation.ToAngleAxis(out a, out vector);
-                    Quaternion q = Quaternion.AngleAxis(bulletRes.rotations[i] + a, new Vector3(0, 0, 1));
+                    transform.rotation.ToAngleAxis(out ownAngle, out axis);
+                    Quaternion q = Quaternion.AngleAxis(bulletRes.rotations[i] + ownAngle, new Vector3(0, 0, 1));
                     GameObject go =Instantiate(Resources.Load("Prefabs/Bullets/" + bulletRes.bullets[i]), transform.position, q) as GameObject;
-                    MonsterBullet notRegular = go.GetComponent<MonsterBullet>();
+                    MonsterBullet bullet = go.GetComponent<MonsterBullet>();
                     GameManager.getInstance().bulletList.Add(go);
                     if (name.Equals("Wingman2"))
                     {
-                        notRegular.initBullet(bulletRes.bullets.Length - i - 1, bulletRes.speeds[i], bulletRes.curves[i], bulletRes.angles[i],bulletRes.range, bulletRes.damage[i], transform, "winmanbullet", bulletRes.bullets.Length,bulletRes.off, Vector2.zero);
+                        bullet.initBullet(bulletRes.bullets.Length - i - 1, bulletRes.speeds[i], bulletRes.curves[i], bulletRes.angles[i],bulletRes.range, bulletRes.damage[i], transform, "winmanbullet", bulletRes.bullets.Length,bulletRes.off, Vector2.zero);
                     }
                     else
                     {
-                        notRegular.initBullet(i, bulletRes.speeds[i],bulletRes.curves[i],bulletRes.angles[i],bulletRes.range, bulletRes.damage[i], transform, "winmanbullet", bulletRes.bullets.Length,bulletRes.off, Vector2.zero);
+                        bullet.initBullet(i, bulletRes.speeds[i],bulletRes.curves[i],bulletRes.angles[i],bulletRes.range, bulletRes.damage[i], transform, "winmanbullet", bulletRes.bullets.Length,bulletRes.off, Vector2.zero);
                     }
                 }
                 count++;
