@@ -84,7 +84,7 @@ public class GiftUse : MonoBehaviour {
     }
     void superBulletItem()
     {
-        GameManager.getInstance().playerControl.setSuperBullets(true); ;
+        GameManager.getInstance().playerControl.setSuperBullets(true);
     }
     void defItem()
     {

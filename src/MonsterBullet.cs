@@ -349,9 +349,9 @@ public class MonsterBullet : MonoBehaviour
 		// keeps parallelX.
 		if (child.x != 0) 
 		{
-			cx = (float) child.x - this.parallelX;
+			cx = child.x - this.parallelX;
 		}
-		cy = (float) child.y;
+		cy = child.y;
 		
 		// Straight and tracking shots start at the computed slot x; every other form keeps its
 		// current x and only gets the offset added.

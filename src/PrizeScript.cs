@@ -17,7 +17,7 @@ public class PrizeScript : MonoBehaviour
         // The stored value is the day of the year from the last claim; 0 means never claimed.
         int yesterday = PlayerPrefs.GetInt("today", 0);
         int today, differCount;
-        today = int.Parse(DateTime.Now.DayOfYear.ToString());
+        today = DateTime.Now.DayOfYear;
         // A claim made on day 365 counts as day 0 from the next day on, so day 1 of the next year
         // still differs and the reward opens again.
         if(yesterday == 365 && today != yesterday)
