@@ -212,7 +212,10 @@ public class RechargeManager : FormInit
 		}
 		RechargeManager.PayInfos payInfoByIndex = RechargeManager.getPayInfoByIndex(index + string.Empty);
 		AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.ast.plane.PayUnity");
-		androidJavaClass.CallStatic("doBilling", payInfoByIndex.code);
+		androidJavaClass.CallStatic("doBilling", new object[]
+		{
+			payInfoByIndex.code
+		});
 	}
 
 	public void recharge1()
